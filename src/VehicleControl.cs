@@ -1,0 +1,103 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+
+namespace ZalraNix
+{
+    /// <summary>
+    /// Draws one vehicle as a key-coloured bitmap with a solid fill of the vehicle colour on top.
+    /// </summary>
+    public class VehicleControl : PictureBox
+    {
+        private Bitmap vehicleImage;
+        private ZalraNix.RushHour.RushHourForm.ColorType vehicleColor;
+        private Color keyColor;
+        private Rectangle fillRect;
+
+        /// <summary>
+        /// Unknown values fall back to white, the same colour as the background painted in OnPaint.
+        /// </summary>
+        protected Color GetColorFromColorType(ZalraNix.RushHour.RushHourForm.ColorType type)
+        {
+            Color retColor = Color.White;
+            switch (type)
+            {
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_BLUE:
+                    retColor = Color.Blue;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_LAVENDER:
+                    retColor = Color.Lavender;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_ORANGE:
+                    retColor = Color.Orange;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_PINK:
+                    retColor = Color.Pink;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_PURPLE:
+                    retColor = Color.Purple;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_LIGHTYELLOW:
+                    retColor = Color.LightYellow;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_RED:
+                    retColor = Color.Red;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_LIGHTGREEN:
+                    retColor = Color.LightGreen;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_LIGHTBLUE:
+                    retColor = Color.LightBlue;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_TAN:
+                    retColor = Color.Tan;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_GREEN:
+                    retColor = Color.Green;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_OLIVE:
+                    retColor = Color.Olive;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_GRAY:
+                    retColor = Color.Gray;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_BROWN:
+                    retColor = Color.Brown;
+                    break;
+                case ZalraNix.RushHour.RushHourForm.ColorType.COLORTYPE_YELLOW:
+                    retColor = Color.Yellow;
+                    break;
+                default:
+                    break;
+            }    // switch
+
+            return retColor;
+        }       // GetColorFromColorType()
+
+        protected override void OnPaint(PaintEventArgs pe)
+        {
+            Graphics g = pe.Graphics;
+
+            // first, fill this control with the white color
+            // that area gets excluded from the overall rectangle when drawing the vehicle
+            g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, this.Width, this.Height));
+
+            // Pixels matching keyColor are skipped when the bitmap is drawn, so the white
+            // background shows through them.
+            ImageAttributes imgAttrib = new ImageAttributes();
+
+            // The image is drawn at its own size from the top left, not stretched to fit the
+            // control.
+            Rectangle rectDest = new Rectangle(0, 0, vehicleImage.Width, vehicleImage.Height);
+
+            // Low and high keys are the same, so only that exact colour is treated as transparent.
+            imgAttrib.SetColorKey(this.keyColor, this.keyColor);
+            // vehicleImage must be assigned before the first paint, since its size is read here.
+            g.DrawImage(vehicleImage, rectDest, 0, 0, vehicleImage.Width, vehicleImage.Height, GraphicsUnit.Pixel, imgAttrib);
+
+            // now fill the inner area of the car with it's color
+            g.FillRectangle(new SolidBrush(this.GetColorFromColorType(vehicleColor)), fillRect);
+
+        }           // OnPaint()
+    }   // class VehicleControl
+}   // ZalraNix
