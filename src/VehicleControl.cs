@@ -15,6 +15,37 @@ namespace ZalraNix
         private Rectangle fillRect;
 
         /// <summary>
+        /// A car covers 2 squares and a truck 3, along its orientation. The image is drawn in code:
+        /// a dark body on the key colour, its inner area filled with the vehicle colour in OnPaint.
+        /// </summary>
+        public VehicleControl(ZalraNix.RushHour.Vehicle.Type type, ZalraNix.RushHour.Vehicle.Orientation orientation, ZalraNix.RushHour.RushHourForm.ColorType color, Point location)
+        {
+            this.vehicleColor = color;
+            this.keyColor = Color.Magenta;
+
+            int length = (type == ZalraNix.RushHour.Vehicle.Type.CAR) ? 2 : 3;
+            length *= ZalraNix.RushHour.Constants.GRID_SIZE;
+            int width = ZalraNix.RushHour.Constants.GRID_SIZE;
+            if (orientation == ZalraNix.RushHour.Vehicle.Orientation.NORTH_SOUTH)
+            {
+                this.Size = new Size(width, length);
+            }
+            else
+            {
+                this.Size = new Size(length, width);
+            }
+            this.Location = location;
+
+            this.vehicleImage = new Bitmap(this.Width, this.Height);
+            using (Graphics g = Graphics.FromImage(this.vehicleImage))
+            {
+                g.Clear(this.keyColor);
+                g.FillRectangle(new SolidBrush(Color.Black), 2, 2, this.Width - 4, this.Height - 4);
+            }
+            this.fillRect = new Rectangle(5, 5, this.Width - 10, this.Height - 10);
+        }
+
+        /// <summary>
         /// Unknown values fall back to white, the same colour as the background painted in OnPaint.
         /// </summary>
         protected Color GetColorFromColorType(ZalraNix.RushHour.RushHourForm.ColorType type)

@@ -48,6 +48,16 @@ namespace ZalraNix.Boggle
       return locationRect;
     }
 
+    /// <summary>
+    /// The rectangle covers the tile's outline, which is drawn one pixel past tileSize.
+    /// </summary>
+    public void SetTileLocation( Point pt, int size )
+    {
+      location = pt;
+      tileSize = size;
+      locationRect = new Rectangle( location.X, location.Y, tileSize + 1, tileSize + 1 );
+    }
+
     public Point GetCenterPoint()
     {
       return new Point( location.X + tileSize / 2, location.Y + tileSize / 2 );

@@ -194,6 +194,56 @@ namespace ZalraNix.Boxes
 			}
 		}
 
+		/// <summary>
+		/// Sizes the board for the screen's orientation, places the labels beside it and moves the
+		/// lines to match. Runs again only when the orientation changes.
+		/// </summary>
+		private void SetupBoardForScreenLayout()
+		{
+			if (Utility.GetIsPortraitMode())
+			{
+				if (screenMode != Utility.ScreenMode.PORTRAIT)
+				{
+					// 5 boxes of 42 pixels span 210 pixels from x 15, and the labels sit below at
+					// y 232.
+					boxPixelSize = 42;
+					startPt = new Point(15, 12);
+
+					turnLabel.Location = new Point(8, 232);
+					winLabel.Location = new Point(8, 232);
+					player1NameLabel.Location = new Point(137, 232);
+					player2NameLabel.Location = new Point(137, 249);
+					player1ScoreLabel.Location = new Point(209, 232);
+					player2ScoreLabel.Location = new Point(209, 249);
+
+					screenMode = Utility.ScreenMode.PORTRAIT;
+					CreateLineList();
+					Invalidate();
+				}
+			}
+			else
+			{
+				if (screenMode != Utility.ScreenMode.LANDSCAPE)
+				{
+					// 5 boxes of 36 pixels span 180 pixels from x 10, and the labels sit to the
+					// right from x 200.
+					boxPixelSize = 36;
+					startPt = new Point(10, 10);
+
+					turnLabel.Location = new Point(200, 10);
+					winLabel.Location = new Point(200, 10);
+					player1NameLabel.Location = new Point(200, 100);
+					player2NameLabel.Location = new Point(200, 117);
+					player1ScoreLabel.Location = new Point(272, 100);
+					player2ScoreLabel.Location = new Point(272, 117);
+
+					screenMode = Utility.ScreenMode.LANDSCAPE;
+					CreateLineList();
+					Invalidate();
+				}
+			}
+		}
+
 		private void BeginGame(bool firstGame)
 		{
 			gameOver = false;

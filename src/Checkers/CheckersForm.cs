@@ -112,6 +112,49 @@ namespace ZalraNix.Checkers
 		/// </summary>
 		JumpStack activeJumpStack;
 
+		public CheckersForm(Form parent)
+		{
+			InitializeComponent();
+
+			this.parentForm = parent;
+
+			this.checkerList = new ArrayList();
+
+			// Each square keeps its full board column, so XValue is 0-7: even rows hold the even
+			// columns and odd rows the odd ones.
+			this.checkerBoard = new Square[NUM_COLUMNS, NUM_ROWS];
+			for(int i = 0; i < NUM_ROWS; ++i)
+			{
+				for(int j = 0; j < NUM_COLUMNS; ++j)
+				{
+					this.checkerBoard[j, i] = new Square();
+					this.checkerBoard[j, i].XValue = j * 2 + i % 2;
+					this.checkerBoard[j, i].YValue = i;
+				}
+			}
+
+			// North is toward row 0; black moves south, toward higher rows.
+			this.moveNorthWest = new Point(-1, -1);
+			this.moveNorthEast = new Point(1, -1);
+			this.moveSouthWest = new Point(-1, 1);
+			this.moveSouthEast = new Point(1, 1);
+
+			this.jumpNorthWest = new Point(-2, -2);
+			this.jumpNorthEast = new Point(2, -2);
+			this.jumpSouthWest = new Point(-2, 2);
+			this.jumpSouthEast = new Point(2, 2);
+
+			this.activeJumpStack = new JumpStack();
+
+			// Pieces are drawn on a magenta key, which stays transparent.
+			this.imageAttr = new ImageAttributes();
+			this.imageAttr.SetColorKey(Color.FromArgb(255, 0, 255), Color.FromArgb(255, 0, 255));
+
+			this.LoadBoardImages();
+			this.SetupBoardForScreenLayout();
+			this.BeginGame(true);
+		}
+
 		/// <summary>
 		/// Board images are embedded resources, one per orientation.
 		/// </summary>

@@ -644,6 +644,25 @@ namespace ZalraNix.ConnectFour
             return consecCheckerCount;
         }
 
+        /// <summary>
+        /// Counts the checkers of color on both sides of startPt, along v1 and along the opposite
+        /// v2. When they and the checker at startPt make REQUIRED_INAROW, the winning line is
+        /// stored from its end along v1 to its end along v2, walked in steps of v2.
+        /// </summary>
+        private bool TestCheckerCountAlongVectors(ConnectFourForm.CheckerColor color, Point startPt, Point v1, Point v2)
+        {
+            int count1 = GetConsecutiveCheckerCount(color, startPt, v1);
+            int count2 = GetConsecutiveCheckerCount(color, startPt, v2);
+
+            if (count1 + count2 + 1 < REQUIRED_INAROW)
+                return false;
+
+            winningStartPt = new Point(startPt.X + count1 * v1.X, startPt.Y + count1 * v1.Y);
+            winningEndPt = new Point(startPt.X + count2 * v2.X, startPt.Y + count2 * v2.Y);
+            winningVector = v2;
+            return true;
+        }
+
         private Column GetColumnFromMousePt(int x, int y)
         {
             for (int i = 0; i < NUM_COLUMNS; ++i)

@@ -943,6 +943,12 @@ namespace ZalraNix.Othello
         private TokenType token;
         private Point arrayPos;
 
+        public Square(int x, int y)
+        {
+            this.arrayPos = new Point(x, y);
+            this.token = TokenType.NONE;
+        }
+
         public Square.TokenType Token
         {
             get { return this.token; }

@@ -15,6 +15,15 @@ namespace ZalraNix.Scramble
 		private float fontSize;
 		private MenuItem layoutMenuItem;
 
+		public BoardLayout(int dimension, int startX, int startY, int tileSize, float fontSize, MenuItem layoutMenuItem)
+		{
+			this.dimension = dimension;
+			this.startPt = new Point(startX, startY);
+			this.tileSize = tileSize;
+			this.fontSize = fontSize;
+			this.layoutMenuItem = layoutMenuItem;
+		}
+
 		public int Dimension
 		{
 			get { return dimension; }

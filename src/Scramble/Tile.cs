@@ -19,6 +19,11 @@ namespace ZalraNix.Scramble
 		private int tileSize;
 		private Point tileCoord;
 
+		public Tile(int col, int row)
+		{
+			tileCoord = new Point(col, row);
+		}
+
 		#region Properties
 
 		public int TileValue
