@@ -87,6 +87,12 @@ namespace ZalraNix
 
 			this.Resize += new System.EventHandler(this.MainForm_Resize);
 
+			// As on the device, the window fills the screen's working area; the device's title bar
+			// lies outside it, so the window takes no border of its own.
+			this.FormBorderStyle = FormBorderStyle.None;
+			this.StartPosition = FormStartPosition.Manual;
+			this.Bounds = Screen.PrimaryScreen.WorkingArea;
+
 			SetupBoardForScreenLayout();
 
 			highScoreName = Utility.ReadStringFromRegistry(KEYNAME, lastHighScoreNameRegKey, "MyName");

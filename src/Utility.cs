@@ -26,6 +26,7 @@ namespace ZalraNix
 		[System.Runtime.InteropServices.DllImport("CoreDll.DLL")]
 		private static extern int GetLastError();
 
+		[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
 		public class ProcessInfo
 		{
 			public IntPtr hProcess;

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ZalraNix.Tests
+{
+	/// <summary>
+	/// The run points HOME, and with it Mono's registry, at a temporary folder (test.runsettings),
+	/// so that no test touches a user's settings; each test starts with none of the program's.
+	/// </summary>
+	public abstract class TestBase : IDisposable
+	{
+		protected TestBase()
+		{
+			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\ZalraNix", false);
+		}
+
+		public virtual void Dispose()
+		{
+		}
+
+		/// <summary>
+		/// Calls a private method of the form, as its event handlers are reached.
+		/// </summary>
+		protected static object Call(object target, string method, params object[] args)
+		{
+			MethodInfo info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			try
+			{
+				return info.Invoke(target, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		protected static T Field<T>(object target, string name)
+		{
+			return (T) target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+		}
+
+		protected static void SetField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+		}
+	}
+
+	/// <summary>
+	/// Answers every modal window (message boxes and dialogs) that opens while it is alive with the
+	/// given result, and records their titles.
+	/// </summary>
+	public sealed class ModalAnswerer : IDisposable
+	{
+		private readonly Timer timer;
+		public DialogResult Answer;
+		public readonly List<string> Seen = new List<string>();
+
+		public ModalAnswerer(DialogResult answer)
+		{
+			Answer = answer;
+			timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += new EventHandler(Timer_Tick);
+			timer.Start();
+		}
+
+		private void Timer_Tick(object sender, EventArgs e)
+		{
+			foreach (Form form in new List<Form>(EnumerateForms()))
+			{
+				if (form.Modal && form.Visible && form.DialogResult == DialogResult.None)
+				{
+					Seen.Add(form.Text);
+					form.DialogResult = Answer;
+				}
+			}
+		}
+
+		private static IEnumerable<Form> EnumerateForms()
+		{
+			foreach (Form form in Application.OpenForms)
+			{
+				yield return form;
+			}
+		}
+
+		public void Dispose()
+		{
+			timer.Stop();
+			timer.Dispose();
+		}
+	}
+}
