@@ -9,6 +9,7 @@ namespace ZalraNix {
 		private System.Windows.Forms.NumericUpDown puzzleNumUpDown;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Button cancelButton;
+		private System.Windows.Forms.Button okButton;
 		/// <summary>
 		/// The setter shows the given number plus one, and the getter returns the shown value
 		/// unchanged. Setting 4 shows 5 and reads back 5. The shown value must stay within Minimum
@@ -47,6 +48,7 @@ namespace ZalraNix {
 			this.label1 = new System.Windows.Forms.Label();
 			this.puzzleNumUpDown = new System.Windows.Forms.NumericUpDown();
 			this.cancelButton = new System.Windows.Forms.Button();
+			this.okButton = new System.Windows.Forms.Button();
 			this.label2 = new System.Windows.Forms.Label();
 			// 
 			// label1
@@ -71,6 +73,13 @@ namespace ZalraNix {
 			this.cancelButton.Text = "Cancel";
 			this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
 			// 
+			// okButton
+			// 
+			this.okButton.Font = new System.Drawing.Font("Comic Sans MS", 9F, System.Drawing.FontStyle.Bold);
+			this.okButton.Location = new System.Drawing.Point(8, 104);
+			this.okButton.Text = "OK";
+			this.okButton.Click += new System.EventHandler(this.okButton_Click);
+			// 
 			// label2
 			// 
 			this.label2.Font = new System.Drawing.Font("Comic Sans MS", 9.75F, System.Drawing.FontStyle.Bold);
@@ -86,6 +95,7 @@ namespace ZalraNix {
 			this.Controls.Add(this.puzzleNumUpDown);
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.cancelButton);
+			this.Controls.Add(this.okButton);
 			this.Text = "Go to puzzle";
 		}
 

@@ -205,6 +205,9 @@ namespace ZalraNix.ConnectFour
             this.clickHereLabel.Size = new System.Drawing.Size(224, 20);
             this.clickHereLabel.Text = "Click this row to drop a checker";
             this.clickHereLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this.clickHereLabel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.clickHereLabel_MouseDown);
+            this.clickHereLabel.MouseUp += new System.Windows.Forms.MouseEventHandler(this.clickHereLabel_MouseUp);
+            this.clickHereLabel.MouseMove += new System.Windows.Forms.MouseEventHandler(this.clickHereLabel_MouseMove);
             // 
             // ConnectFourForm
             // 
@@ -693,6 +696,31 @@ namespace ZalraNix.ConnectFour
             {
                 e.Cancel = true;
             }
+        }
+
+        /// <summary>
+        /// The hint label lies over the row that drops checkers and takes the mouse on its area; on
+        /// the device the taps fall through to the form. Its events act as the form's own, at the
+        /// same point of the form.
+        /// </summary>
+        private MouseEventArgs GetFormMouseEventArgs(MouseEventArgs e)
+        {
+            return new MouseEventArgs(e.Button, e.Clicks, e.X + clickHereLabel.Left, e.Y + clickHereLabel.Top, e.Delta);
+        }
+
+        private void clickHereLabel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            ConnectFourForm_MouseDown(this, GetFormMouseEventArgs(e));
+        }
+
+        private void clickHereLabel_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            ConnectFourForm_MouseUp(this, GetFormMouseEventArgs(e));
+        }
+
+        private void clickHereLabel_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            ConnectFourForm_MouseMove(this, GetFormMouseEventArgs(e));
         }
 
         private void ConnectFourForm_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

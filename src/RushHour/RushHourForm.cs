@@ -1009,6 +1009,7 @@ namespace ZalraNix.RushHour
 				}
 			}
 			currentLayout = puzzle;
+			this.curSkillLevel = GetLevelFromLayout(currentLayout).skillLevel;
 			BeginGame();
 		}
 

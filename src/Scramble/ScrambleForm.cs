@@ -83,6 +83,8 @@ namespace ZalraNix.Scramble
 			// be 0, 1 or 2.
 			SetupForCurrentLayout(Utility.ReadIntFromRegistry(KEYNAME, VALUE_NAME, 1));
 			PositionTiles();
+			// Places the labels for the screen's orientation before the game first shows.
+			ScrambleForm_Resize(this, EventArgs.Empty);
 			BeginGame();
 		}
 

@@ -438,8 +438,12 @@ namespace ZalraNix.Simon
 							}
 							else
 							{
-								// Update the next button and setup it's timer.
+								// Update the next button and setup it's timer. The
+								// interval is already PLAYER_TIME, so setting it doesn't
+								// restart the wait: the timer is restarted as well.
 								gameTimer.Interval = PLAYER_TIME;		
+								gameTimer.Enabled = false;
+								gameTimer.Enabled = true;
 								curIndex++;
 							}
 						}
