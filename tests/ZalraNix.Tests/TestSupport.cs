@@ -59,6 +59,7 @@ namespace ZalraNix.Tests
 		private readonly Timer timer;
 		public DialogResult Answer;
 		public readonly List<string> Seen = new List<string>();
+		public readonly List<Form> Answered = new List<Form>();
 
 		public ModalAnswerer(DialogResult answer)
 		{
@@ -73,11 +74,31 @@ namespace ZalraNix.Tests
 		{
 			foreach (Form form in new List<Form>(EnumerateForms()))
 			{
-				if (form.Modal && form.Visible && form.DialogResult == DialogResult.None)
+				if (form.Modal && form.Visible && form.DialogResult == DialogResult.None && !Answered.Contains(form))
 				{
+					Answered.Add(form);
 					Seen.Add(form.Text);
-					form.DialogResult = Answer;
+					// Closing may open another modal window (a game asks before it closes), which
+					// must find this timer free to answer it.
+					form.BeginInvoke(new MethodInvoker(new Closer(form, Answer).Close));
 				}
+			}
+		}
+
+		private sealed class Closer
+		{
+			private readonly Form form;
+			private readonly DialogResult result;
+
+			public Closer(Form form, DialogResult result)
+			{
+				this.form = form;
+				this.result = result;
+			}
+
+			public void Close()
+			{
+				form.DialogResult = result;
 			}
 		}
 
