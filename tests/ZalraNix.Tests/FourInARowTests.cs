@@ -1,0 +1,92 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+using ZalraNix.ConnectFour;
+
+namespace ZalraNix.Tests
+{
+	public class FourInARowTests : TestBase
+	{
+		private static void Drop(ConnectFourForm form, int column)
+		{
+			Rectangle zone = (Rectangle) Field<ArrayList>(form, "dropZoneList")[column];
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, zone.X + zone.Width / 2, zone.Y + zone.Height / 2, 0);
+			Call(form, "ConnectFourForm_MouseMove", form, e);
+			Call(form, "ConnectFourForm_MouseDown", form, e);
+			Call(form, "ConnectFourForm_MouseUp", form, e);
+			FinishDrop(form);
+		}
+
+		private static void FinishDrop(ConnectFourForm form)
+		{
+			while (Field<Timer>(form, "animationTimer").Enabled)
+			{
+				Call(form, "animationTimer_Tick", form, EventArgs.Empty);
+			}
+		}
+
+		private static string Status(ConnectFourForm form)
+		{
+			return Field<Label>(form, "currentPlayerText").Text;
+		}
+
+		private static void Play(ConnectFourForm form, params int[] columns)
+		{
+			foreach (int column in columns)
+			{
+				Assert.False(Field<bool>(form, "gameOver"));
+				Drop(form, column);
+			}
+		}
+
+		[Theory]
+		[InlineData(new int[] { 0, 0, 1, 1, 2, 2, 3 }, 0, 0, 3, 0)]				// across
+		[InlineData(new int[] { 4, 5, 4, 5, 4, 5, 4 }, 4, 0, 4, 3)]				// down
+		[InlineData(new int[] { 0, 1, 1, 2, 2, 3, 2, 3, 3, 6, 3 }, 0, 0, 3, 3)]	// diagonal
+		[InlineData(new int[] { 3, 2, 2, 1, 1, 0, 1, 0, 0, 6, 0 }, 3, 0, 0, 3)]	// the other diagonal
+		public void FourInARowWinsWithTheLineFromEndToEnd(int[] columns, int x1, int y1, int x2, int y2)
+		{
+			using (MainForm main = new MainForm())
+			using (ConnectFourForm form = new ConnectFourForm(main))
+			{
+				Play(form, columns);
+				Assert.True(Field<bool>(form, "gameOver"));
+				Assert.Equal("Player 1 wins!", Status(form));
+
+				Point start = Field<Point>(form, "winningStartPt");
+				Point end = Field<Point>(form, "winningEndPt");
+				Point vector = Field<Point>(form, "winningVector");
+				Assert.True((start == new Point(x1, y1) && end == new Point(x2, y2)) || (start == new Point(x2, y2) && end == new Point(x1, y1)));
+				Assert.Equal(end, new Point(start.X + 3 * vector.X, start.Y + 3 * vector.Y));
+			}
+		}
+
+		[Fact]
+		public void AFullColumnTakesNoPieceAndTheHintLabelPassesItsClicks()
+		{
+			using (MainForm main = new MainForm())
+			using (ConnectFourForm form = new ConnectFourForm(main))
+			{
+				Play(form, 2, 2, 2, 2, 2, 2);
+				Assert.Equal("Player 1", Status(form));
+				Drop(form, 2);
+				Assert.Equal("Player 1", Status(form));
+
+				// A click on the hint label, over column 3's drop zone, drops a piece there.
+				Label hint = Field<Label>(form, "clickHereLabel");
+				hint.Visible = true;
+				Rectangle zone = (Rectangle) Field<ArrayList>(form, "dropZoneList")[3];
+				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, zone.X + zone.Width / 2 - hint.Left, hint.Height / 2, 0);
+				Assert.True(zone.Contains(e.X + hint.Left, e.Y + hint.Top));
+				Call(form, "clickHereLabel_MouseMove", hint, e);
+				Call(form, "clickHereLabel_MouseDown", hint, e);
+				Call(form, "clickHereLabel_MouseUp", hint, e);
+				FinishDrop(form);
+				Assert.Equal(ConnectFourForm.CheckerColor.BLACK, ((Column) Field<ArrayList>(form, "columnList")[3]).GetCheckerAtPos(0));
+				Assert.False(hint.Visible);
+			}
+		}
+	}
+}
