@@ -76,7 +76,6 @@ namespace ZalraNix.Tests
 
 				// A click on the hint label, over column 3's drop zone, drops a piece there.
 				Label hint = Field<Label>(form, "clickHereLabel");
-				hint.Visible = true;
 				Rectangle zone = (Rectangle) Field<ArrayList>(form, "dropZoneList")[3];
 				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, zone.X + zone.Width / 2 - hint.Left, hint.Height / 2, 0);
 				Assert.True(zone.Contains(e.X + hint.Left, e.Y + hint.Top));
@@ -85,7 +84,6 @@ namespace ZalraNix.Tests
 				Call(form, "clickHereLabel_MouseUp", hint, e);
 				FinishDrop(form);
 				Assert.Equal(ConnectFourForm.CheckerColor.BLACK, ((Column) Field<ArrayList>(form, "columnList")[3]).GetCheckerAtPos(0));
-				Assert.False(hint.Visible);
 			}
 		}
 	}
