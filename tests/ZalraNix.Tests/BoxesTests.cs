@@ -8,7 +8,7 @@ namespace ZalraNix.Tests
 {
 	public class BoxesTests : TestBase
 	{
-		private static void TapLine(BoxesForm form, Line line)
+		private void TapLine(BoxesForm form, Line line)
 		{
 			int x = (line.startPt.X + line.endPt.X) / 2;
 			int y = (line.startPt.Y + line.endPt.Y) / 2;

@@ -8,7 +8,7 @@ namespace ZalraNix.Tests
 {
 	public class CheckersTests : TestBase
 	{
-		private static Square At(CheckersForm form, int x, int y)
+		private Square At(CheckersForm form, int x, int y)
 		{
 			return (Square) Call(form, "GetSquareFromXYValue", x, y);
 		}
@@ -17,7 +17,7 @@ namespace ZalraNix.Tests
 		/// Empties the board, then puts the given pieces on it: x, y, colour (0 black, 1 red) and
 		/// king flag a piece.
 		/// </summary>
-		private static void SetBoard(CheckersForm form, params int[][] pieces)
+		private void SetBoard(CheckersForm form, params int[][] pieces)
 		{
 			foreach (Square square in Field<Square[,]>(form, "checkerBoard"))
 			{
@@ -32,7 +32,7 @@ namespace ZalraNix.Tests
 			}
 		}
 
-		private static MouseEventArgs Mouse(CheckersForm form, int x, int y)
+		private MouseEventArgs Mouse(CheckersForm form, int x, int y)
 		{
 			int size = Field<int>(form, "squareSize");
 			Point pt = At(form, x, y).PixelPt;
@@ -42,7 +42,7 @@ namespace ZalraNix.Tests
 		/// <summary>
 		/// Drags the piece at the first square over the others in turn, and lets go on the last.
 		/// </summary>
-		private static void Drag(CheckersForm form, params int[] squares)
+		private void Drag(CheckersForm form, params int[] squares)
 		{
 			Call(form, "CheckersForm_MouseDown", form, Mouse(form, squares[0], squares[1]));
 			for (int i = 2; i < squares.Length; i += 2)
@@ -52,7 +52,7 @@ namespace ZalraNix.Tests
 			Call(form, "CheckersForm_MouseUp", form, Mouse(form, squares[squares.Length - 2], squares[squares.Length - 1]));
 		}
 
-		private static string Status(CheckersForm form)
+		private string Status(CheckersForm form)
 		{
 			return Field<Label>(form, "currentPlayerText").Text;
 		}

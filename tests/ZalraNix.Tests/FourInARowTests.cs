@@ -9,7 +9,7 @@ namespace ZalraNix.Tests
 {
 	public class FourInARowTests : TestBase
 	{
-		private static void Drop(ConnectFourForm form, int column)
+		private void Drop(ConnectFourForm form, int column)
 		{
 			Rectangle zone = (Rectangle) Field<ArrayList>(form, "dropZoneList")[column];
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, zone.X + zone.Width / 2, zone.Y + zone.Height / 2, 0);
@@ -19,7 +19,7 @@ namespace ZalraNix.Tests
 			FinishDrop(form);
 		}
 
-		private static void FinishDrop(ConnectFourForm form)
+		private void FinishDrop(ConnectFourForm form)
 		{
 			while (Field<Timer>(form, "animationTimer").Enabled)
 			{
@@ -27,12 +27,12 @@ namespace ZalraNix.Tests
 			}
 		}
 
-		private static string Status(ConnectFourForm form)
+		private string Status(ConnectFourForm form)
 		{
 			return Field<Label>(form, "currentPlayerText").Text;
 		}
 
-		private static void Play(ConnectFourForm form, params int[] columns)
+		private void Play(ConnectFourForm form, params int[] columns)
 		{
 			foreach (int column in columns)
 			{

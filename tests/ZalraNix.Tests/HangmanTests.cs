@@ -6,7 +6,7 @@ namespace ZalraNix.Tests
 {
 	public class HangmanTests : TestBase
 	{
-		private static void Type(HangmanForm form, string letters)
+		private void Type(HangmanForm form, string letters)
 		{
 			foreach (char letter in letters)
 			{
@@ -14,7 +14,7 @@ namespace ZalraNix.Tests
 			}
 		}
 
-		private static string Missing(string word)
+		private string Missing(string word)
 		{
 			string missing = "";
 			foreach (char letter in "zqxjkvwyfbgupmhc")
@@ -27,7 +27,7 @@ namespace ZalraNix.Tests
 			return missing;
 		}
 
-		private static string Status(HangmanForm form)
+		private string Status(HangmanForm form)
 		{
 			return Field<Label>(form, "statusLabel").Text;
 		}

@@ -5,7 +5,7 @@ namespace ZalraNix.Tests
 {
 	public class HighScoreTests : TestBase
 	{
-		private static string Entry(string key, int place)
+		private string Entry(string key, int place)
 		{
 			return Utility.ReadStringFromRegistry(key, "Name" + place, "") + " " + Utility.ReadIntFromRegistry(key, "Score" + place, -1);
 		}

@@ -18,7 +18,7 @@ namespace ZalraNix.Tests
 			{ "Yacht Z", "YahtzeeForm" }
 		};
 
-		private static List<string> Listed(MainForm main)
+		private List<string> Listed(MainForm main)
 		{
 			List<string> names = new List<string>();
 			foreach (ListViewItem item in Field<ListView>(main, "listView").Items)

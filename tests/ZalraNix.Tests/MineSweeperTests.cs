@@ -11,7 +11,7 @@ namespace ZalraNix.Tests
 		/// <summary>
 		/// A new game with its mines moved to the given squares.
 		/// </summary>
-		private static MineSweeperForm NewGame(MainForm main, params Point[] mines)
+		private MineSweeperForm NewGame(MainForm main, params Point[] mines)
 		{
 			MineSweeperForm form = new MineSweeperForm(main);
 			bool[,] mineList = Field<bool[,]>(form, "mineList");
@@ -32,14 +32,14 @@ namespace ZalraNix.Tests
 			new Point(5, 0), new Point(6, 0), new Point(7, 0), new Point(0, 1), new Point(1, 1)
 		};
 
-		private static void Tap(MineSweeperForm form, int col, int row, MouseButtons button)
+		private void Tap(MineSweeperForm form, int col, int row, MouseButtons button)
 		{
 			int size = Field<int>(form, "squareSize");
 			Point start = Field<Point>(form, "startPt");
 			Call(form, "MineSweeperForm_MouseUp", form, new MouseEventArgs(button, 1, start.X + col * size + size / 2, start.Y + row * size + size / 2, 0));
 		}
 
-		private static string Result(MineSweeperForm form)
+		private string Result(MineSweeperForm form)
 		{
 			return Field<Label>(form, "resultLabel").Text;
 		}

@@ -7,7 +7,7 @@ namespace ZalraNix.Tests
 {
 	public class ReversiTests : TestBase
 	{
-		private static void Tap(OthelloForm form, int x, int y)
+		private void Tap(OthelloForm form, int x, int y)
 		{
 			int size = Field<int>(form, "squareSize");
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, Field<int>(form, "boardX") + x * size + size / 2, Field<int>(form, "boardY") + y * size + size / 2, 0);
@@ -18,7 +18,7 @@ namespace ZalraNix.Tests
 		/// <summary>
 		/// Empties the board and puts player 1's discs, then player 2's, on it.
 		/// </summary>
-		private static void SetBoard(OthelloForm form, Point[] player1, Point[] player2)
+		private void SetBoard(OthelloForm form, Point[] player1, Point[] player2)
 		{
 			Square[,] board = Field<Square[,]>(form, "board");
 			foreach (Square square in board)
@@ -37,7 +37,7 @@ namespace ZalraNix.Tests
 			SetField(form, "player2Total", player2.Length);
 		}
 
-		private static string Status(OthelloForm form)
+		private string Status(OthelloForm form)
 		{
 			return Field<Label>(form, "currentPlayerText").Text;
 		}

@@ -8,7 +8,7 @@ namespace ZalraNix.Tests
 {
 	public class ScrambleTests : TestBase
 	{
-		private static ScrambleForm NewGame(MainForm main, int size)
+		private ScrambleForm NewGame(MainForm main, int size)
 		{
 			ScrambleForm form = new ScrambleForm(main);
 			MenuItem[] items = { Field<MenuItem>(form, "threeSizeItem"), Field<MenuItem>(form, "fourSizeItem"), Field<MenuItem>(form, "fiveSizeItem") };
@@ -20,7 +20,7 @@ namespace ZalraNix.Tests
 		/// Lays the tiles out in order, row by row, with the free space at the given cell and the
 		/// tiles after it moved back one place.
 		/// </summary>
-		private static void SetTiles(ScrambleForm form, int freeCol, int freeRow)
+		private void SetTiles(ScrambleForm form, int freeCol, int freeRow)
 		{
 			Tile[,] tiles = Field<Tile[,]>(form, "tileList");
 			int dim = tiles.GetLength(0);
@@ -35,13 +35,13 @@ namespace ZalraNix.Tests
 			SetField(form, "freeSpacePos", new Point(freeCol, freeRow));
 		}
 
-		private static void Tap(ScrambleForm form, int col, int row)
+		private void Tap(ScrambleForm form, int col, int row)
 		{
 			Tile tile = Field<Tile[,]>(form, "tileList")[col, row];
 			Call(form, "ScrambleForm_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, tile.TilePos.X + tile.TileSize / 2, tile.TilePos.Y + tile.TileSize / 2, 0));
 		}
 
-		private static int ValueAt(ScrambleForm form, int col, int row)
+		private int ValueAt(ScrambleForm form, int col, int row)
 		{
 			return Field<Tile[,]>(form, "tileList")[col, row].TileValue;
 		}

@@ -19,15 +19,35 @@ namespace ZalraNix.Tests
 			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\ZalraNix", false);
 		}
 
+		private readonly List<object> called = new List<object>();
+
+		/// <summary>
+		/// Stops the timers of the forms the test called into: a disposed form's timer would
+		/// otherwise go on ticking in a later test's message loop.
+		/// </summary>
 		public virtual void Dispose()
 		{
+			foreach (object form in called)
+			{
+				foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+				{
+					if (field.FieldType == typeof(Timer))
+					{
+						((Timer) field.GetValue(form)).Enabled = false;
+					}
+				}
+			}
 		}
 
 		/// <summary>
 		/// Calls a private method of the form, as its event handlers are reached.
 		/// </summary>
-		protected static object Call(object target, string method, params object[] args)
+		protected object Call(object target, string method, params object[] args)
 		{
+			if (target is Form && !called.Contains(target))
+			{
+				called.Add(target);
+			}
 			MethodInfo info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 			try
 			{

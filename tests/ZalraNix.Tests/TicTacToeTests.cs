@@ -7,7 +7,7 @@ namespace ZalraNix.Tests
 {
 	public class TicTacToeTests : TestBase
 	{
-		private static void Play(TicTacToeForm form, params int[] squares)
+		private void Play(TicTacToeForm form, params int[] squares)
 		{
 			Square[,] squareList = Field<Square[,]>(form, "squareList");
 			for (int i = 0; i < squares.Length; i += 2)
@@ -16,7 +16,7 @@ namespace ZalraNix.Tests
 			}
 		}
 
-		private static string Result(TicTacToeForm form)
+		private string Result(TicTacToeForm form)
 		{
 			return Field<Label>(form, "winText").Text;
 		}

@@ -10,7 +10,7 @@ namespace ZalraNix.Tests
 	{
 		private static readonly string[] Rows = { "CATS", "RENO", "DAME", "PILK" };
 
-		private static BoggleForm NewGame(MainForm main)
+		private BoggleForm NewGame(MainForm main)
 		{
 			BoggleForm form = new BoggleForm(main);
 			Tile[,] tiles = Field<Tile[,]>(form, "tileList");
@@ -24,7 +24,7 @@ namespace ZalraNix.Tests
 			return form;
 		}
 
-		private static MouseEventArgs At(BoggleForm form, int col, int row)
+		private MouseEventArgs At(BoggleForm form, int col, int row)
 		{
 			System.Drawing.Point pt = Field<Tile[,]>(form, "tileList")[col, row].GetCenterPoint();
 			return new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0);
@@ -33,7 +33,7 @@ namespace ZalraNix.Tests
 		/// <summary>
 		/// Drags across the tiles given as column, row pairs, then submits the word.
 		/// </summary>
-		private static string Word(BoggleForm form, params int[] tiles)
+		private string Word(BoggleForm form, params int[] tiles)
 		{
 			Call(form, "BoggleForm_MouseDown", form, At(form, tiles[0], tiles[1]));
 			for (int i = 2; i < tiles.Length; i += 2)
