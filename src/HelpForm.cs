@@ -20,9 +20,9 @@ namespace ZalraNix
 			this.titleLabel.Text = title;
 			// A TextBox breaks lines only at "\r\n".
 			this.helpTextBox.Text = text.Replace("\r\n", "\n").Replace("\n", "\r\n");
-			this.helpTextBox.SelectionLength = 0;
 
 			this.Resize += new EventHandler(this.HelpForm_Resize);
+			this.Shown += new EventHandler(this.HelpForm_Shown);
 		}
 
 		protected override void Dispose( bool disposing )
@@ -56,6 +56,14 @@ namespace ZalraNix
 			this.Controls.Add(this.helpTextBox);
 			this.MinimizeBox = false;
 			this.Text = "Help";
+		}
+
+		/// <summary>
+		/// The text box selects all its text as it takes the focus: nothing is shown selected.
+		/// </summary>
+		private void HelpForm_Shown(object sender, EventArgs e)
+		{
+			this.helpTextBox.Select(0, 0);
 		}
 
 		private void HelpForm_Resize(object sender, EventArgs e)
