@@ -225,10 +225,10 @@ namespace ZalraNix.Boxes
 			{
 				if (screenMode != Utility.ScreenMode.LANDSCAPE)
 				{
-					// 5 boxes of 36 pixels span 180 pixels from x 10, and the labels sit to the
+					// 5 boxes of 34 pixels span 170 pixels from (10, 6), and the labels sit to the
 					// right from x 200.
-					boxPixelSize = 36;
-					startPt = new Point(10, 10);
+					boxPixelSize = 34;
+					startPt = new Point(10, 6);
 
 					turnLabel.Location = new Point(200, 10);
 					winLabel.Location = new Point(200, 10);
