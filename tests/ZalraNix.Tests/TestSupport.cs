@@ -16,6 +16,10 @@ namespace ZalraNix.Tests
 	{
 		protected TestBase()
 		{
+			if (!(Environment.GetEnvironmentVariable("HOME") ?? "").EndsWith("zalranix-tests-home"))
+			{
+				throw new InvalidOperationException("Run the tests with test.runsettings, which points HOME at a temporary folder.");
+			}
 			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\ZalraNix", false);
 		}
 
