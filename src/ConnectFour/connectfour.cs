@@ -701,11 +701,13 @@ namespace ZalraNix.ConnectFour
         /// <summary>
         /// The hint label lies over the row that drops checkers and takes the mouse on its area; on
         /// the device the taps fall through to the form. Its events act as the form's own, at the
-        /// same point of the form.
+        /// pointer's point of the form: once the press hides the label, the events that still reach
+        /// it may already carry the form's coordinates.
         /// </summary>
         private MouseEventArgs GetFormMouseEventArgs(MouseEventArgs e)
         {
-            return new MouseEventArgs(e.Button, e.Clicks, e.X + clickHereLabel.Left, e.Y + clickHereLabel.Top, e.Delta);
+            Point pt = PointToClient(Control.MousePosition);
+            return new MouseEventArgs(e.Button, e.Clicks, pt.X, pt.Y, e.Delta);
         }
 
         private void clickHereLabel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

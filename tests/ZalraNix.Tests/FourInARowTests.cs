@@ -27,6 +27,18 @@ namespace ZalraNix.Tests
 			}
 		}
 
+		/// <summary>
+		/// Puts the pointer near the bottom of a column's drop zone, where the hint label lies, and
+		/// gives that point relative to origin, the point of the form where the event's control lies.
+		/// </summary>
+		private MouseEventArgs PointAt(ConnectFourForm form, int column, Point origin)
+		{
+			Rectangle zone = (Rectangle) Field<ArrayList>(form, "dropZoneList")[column];
+			Point pt = new Point(zone.X + zone.Width / 2, zone.Bottom - 2);
+			Cursor.Position = form.PointToScreen(pt);
+			return new MouseEventArgs(MouseButtons.Left, 1, pt.X - origin.X, pt.Y - origin.Y, 0);
+		}
+
 		private string Status(ConnectFourForm form)
 		{
 			return Field<Label>(form, "currentPlayerText").Text;
@@ -76,14 +88,24 @@ namespace ZalraNix.Tests
 
 				// A click on the hint label, over column 3's drop zone, drops a piece there.
 				Label hint = Field<Label>(form, "clickHereLabel");
-				Rectangle zone = (Rectangle) Field<ArrayList>(form, "dropZoneList")[3];
-				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, zone.X + zone.Width / 2 - hint.Left, hint.Height / 2, 0);
-				Assert.True(zone.Contains(e.X + hint.Left, e.Y + hint.Top));
+				MouseEventArgs e = PointAt(form, 3, hint.Location);
 				Call(form, "clickHereLabel_MouseMove", hint, e);
 				Call(form, "clickHereLabel_MouseDown", hint, e);
 				Call(form, "clickHereLabel_MouseUp", hint, e);
 				FinishDrop(form);
 				Assert.Equal(ConnectFourForm.CheckerColor.BLACK, ((Column) Field<ArrayList>(form, "columnList")[3]).GetCheckerAtPos(0));
+
+				// A press on it over column 4 that moves to column 5 drops in column 5, though the
+				// events after the press, with the label hidden, carry the form's coordinates.
+				e = PointAt(form, 4, hint.Location);
+				Call(form, "clickHereLabel_MouseMove", hint, e);
+				Call(form, "clickHereLabel_MouseDown", hint, e);
+				e = PointAt(form, 5, Point.Empty);
+				Call(form, "clickHereLabel_MouseMove", hint, e);
+				Call(form, "clickHereLabel_MouseUp", hint, e);
+				FinishDrop(form);
+				Assert.Equal(ConnectFourForm.CheckerColor.RED, ((Column) Field<ArrayList>(form, "columnList")[5]).GetCheckerAtPos(0));
+				Assert.Equal(ConnectFourForm.CheckerColor.NONE, ((Column) Field<ArrayList>(form, "columnList")[4]).GetCheckerAtPos(0));
 			}
 		}
 	}
