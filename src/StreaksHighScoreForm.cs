@@ -205,7 +205,7 @@ namespace ZalraNix
 			// resetTotals
 			// 
 			this.resetTotals.Location = new Point(56, 176);
-			this.resetTotals.Size = new Size(128, 20);
+			this.resetTotals.Size = new Size(128, 22);
 			this.resetTotals.Text = "Reset Totals...";
 			this.resetTotals.Click += new System.EventHandler(this.resetTotals_Click);
 			// 

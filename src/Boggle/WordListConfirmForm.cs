@@ -85,7 +85,7 @@ namespace ZalraNix.Boggle
       // moveToInvalidListButton
       // 
       this.moveToInvalidListButton.Location = new System.Drawing.Point(7, 191);
-      this.moveToInvalidListButton.Size = new System.Drawing.Size(106, 20);
+      this.moveToInvalidListButton.Size = new System.Drawing.Size(106, 22);
       this.moveToInvalidListButton.Text = "Move Word ->";
       this.moveToInvalidListButton.Click += new System.EventHandler(this.moveToInvalidListButton_Click);
       // 
@@ -104,7 +104,7 @@ namespace ZalraNix.Boggle
       // moveToValidListButton
       // 
       this.moveToValidListButton.Location = new System.Drawing.Point(130, 191);
-      this.moveToValidListButton.Size = new System.Drawing.Size(106, 20);
+      this.moveToValidListButton.Size = new System.Drawing.Size(106, 22);
       this.moveToValidListButton.Text = "<- Move Word";
       this.moveToValidListButton.Click += new System.EventHandler(this.moveToValidListButton_Click);
       // 
