@@ -342,7 +342,6 @@ namespace ZalraNix.Boggle
 			if( MessageBox.Show( "Are you sure you want to close this game?", GAME_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 ) == DialogResult.No )
 				return false;
 
-			this.Close();
 			return true;
 		}
 
@@ -874,8 +873,7 @@ namespace ZalraNix.Boggle
 
 		private void BoggleForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Every close path goes through this confirmation, including the Close Game menu item
-			// and ExitGame's own Close call.
+			// Every close path goes through this confirmation, including the Close Game menu item.
 			if( !ExitGame() )
 				e.Cancel = true;
 		}

@@ -474,6 +474,7 @@ namespace ZalraNix.Boxes
 
 					Brush brush = new SolidBrush(obColor);
 					e.Graphics.DrawString(s, fo, brush, r);
+					brush.Dispose();
 				}
 			}
 
@@ -698,9 +699,8 @@ namespace ZalraNix.Boxes
 				}
 			}
 
-			// The && binds tighter than the ||. So a tap near the right edge of a cell is treated
-			// as vertical even when obCheckVertical is false.
-			if (!obCheckVertical && modX < DELTA_VALUE || modX > boxPixelSize - DELTA_VALUE)
+			// A tap near either side of a cell is vertical unless obCheckVertical is set.
+			if (!obCheckVertical && (modX < DELTA_VALUE || modX > boxPixelSize - DELTA_VALUE))
 			{
 				if (modX < DELTA_VALUE)
 				{
@@ -851,8 +851,7 @@ namespace ZalraNix.Boxes
 		}
 
 		/// <summary>
-		/// This calls Close even though it is reached from Closing. When the answer is No, the
-		/// caller cancels the close instead.
+		/// Reached from Closing. When the answer is No, the caller cancels the close.
 		/// </summary>
 		private bool ExitGame()
 		{
@@ -863,7 +862,6 @@ namespace ZalraNix.Boxes
 				return false;
 			}
 			
-			Close();
 			return true;
 		}
 	}

@@ -1131,7 +1131,6 @@ namespace ZalraNix.Checkers
 			if(result == DialogResult.No)
 				return false;
 
-			this.Close();
 			return true;
 		}
 

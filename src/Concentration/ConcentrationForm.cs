@@ -677,8 +677,7 @@ namespace ZalraNix.Concentration
       }
 
 	   /// <summary>
-	   /// Close() here raises Closing again, which calls this method once more. So confirming
-	   /// produces a second prompt, and answering No to that one cancels the close.
+	   /// Reached from Closing; answering No cancels the close.
 	   /// </summary>
 	   private bool ExitGame()
 	   {
@@ -690,7 +689,6 @@ namespace ZalraNix.Concentration
 	         System.Windows.Forms.DialogResult.No)
 	         return false;
 	      
-	      this.Close();
 	      return true;
 	   }
 

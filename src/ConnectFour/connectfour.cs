@@ -391,6 +391,7 @@ namespace ZalraNix.ConnectFour
                 // CheckerColor values.
                 int checkerIndex = player1Turn ? 0 : 1; //player1 starts w/ black
                 e.Graphics.DrawImage(currentList.Images[checkerIndex], dropZoneRect, 0, 0, checkerSize, checkerSize, GraphicsUnit.Pixel, imageAttribs);
+                imageAttribs.Dispose();
             }
             // draw checkers
             for (int i = 0; i < NUM_COLUMNS; ++i)
@@ -686,7 +687,6 @@ namespace ZalraNix.ConnectFour
             {
                 return false;
             }
-            Close();
             return true;
         }
 
@@ -808,6 +808,7 @@ namespace ZalraNix.ConnectFour
                         GraphicsUnit.Pixel, imageAttribs);
                 }
             }
+            imageAttribs.Dispose();
         }
 
         public Rectangle Rect

@@ -1595,7 +1595,6 @@ namespace ZalraNix.Freecell
 			if (gameState == GameState.STARTED)
 				streaksHighScoreMgr.ReportGameResult(false);
 
-			Close();
 			return true;
 		}
 

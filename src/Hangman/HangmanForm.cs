@@ -177,6 +177,7 @@ namespace ZalraNix.Hangman
 
 				word = reader.ReadLine();
 			}
+			reader.Close();
 		}
 
 		protected override void Dispose( bool disposing )
@@ -583,7 +584,6 @@ namespace ZalraNix.Hangman
 				streaksHighScoreMgr.ReportGameResult(false);
 			}
 
-			Close();
 			return true;
 		}
 

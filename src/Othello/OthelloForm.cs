@@ -437,6 +437,7 @@ namespace ZalraNix.Othello
                     }
                 }
             }
+            attrib.Dispose();
         }
 
         #endregion
@@ -897,8 +898,6 @@ namespace ZalraNix.Othello
             if(result == DialogResult .No)
                 return false;
 
-            // Closes the current form
-            this.Close();
             return true;
         }	
  

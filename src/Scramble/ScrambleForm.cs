@@ -359,7 +359,6 @@ namespace ZalraNix.Scramble
 			if (result == DialogResult.No)
 				return false;
 
-			this.Close();
 			return true;
 		}
 

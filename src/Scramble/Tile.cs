@@ -62,8 +62,12 @@ namespace ZalraNix.Scramble
 
 		public void Draw(Graphics graphics, Font font, Brush brush)
 		{
-			graphics.FillRectangle(new SolidBrush(Color.LightGray), tilePos.X, tilePos.Y, tileSize, tileSize);
-			graphics.DrawRectangle(new Pen(Color.Black), new Rectangle(tilePos.X, tilePos.Y, tileSize, tileSize));
+			SolidBrush tileBrush = new SolidBrush(Color.LightGray);
+			Pen tilePen = new Pen(Color.Black);
+			graphics.FillRectangle(tileBrush, tilePos.X, tilePos.Y, tileSize, tileSize);
+			graphics.DrawRectangle(tilePen, new Rectangle(tilePos.X, tilePos.Y, tileSize, tileSize));
+			tileBrush.Dispose();
+			tilePen.Dispose();
 
 			if (tileValue != FREESPACE_VALUE)
 			{

@@ -753,10 +753,10 @@ namespace ZalraNix.Simon
 		}
 
 		/// <summary>
-		/// Common method to exit the game (used by the handlers
-		/// for the exit button and menu items)
+		/// Asks before the game closes (used by the Closing handler,
+		/// which every close path raises)
 		/// </summary>
-		/// <returns>true if the game was exited</returns>
+		/// <returns>true if the user agreed to close</returns>
 		private bool ExitGame()
 		{
 			if (MessageBox.Show(
@@ -766,7 +766,6 @@ namespace ZalraNix.Simon
 			{
 				return false;
 			}
-			this.Close();
 			return true;
 		}
 

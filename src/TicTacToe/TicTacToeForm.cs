@@ -186,6 +186,12 @@ namespace ZalraNix.TicTacToe
 		protected override void Dispose( bool disposing )
 		{
 			base.Dispose( disposing );
+			if( disposing )
+			{
+				image_X.Dispose();
+				image_O.Dispose();
+				image_Empty.Dispose();
+			}
 		}
 
 		#region Windows Form Designer generated code
@@ -760,8 +766,7 @@ namespace ZalraNix.TicTacToe
 		}
 		
 		/// <summary>
-		/// Returns false when the user declines. Close() inside it raises Closing again, which asks
-		/// a second time.
+		/// Returns false when the user declines.
 		/// </summary>
 		private bool ExitGame()
 		{
@@ -770,7 +775,6 @@ namespace ZalraNix.TicTacToe
 				MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 			if (result == DialogResult.No)
 				return false;
-			this.Close();
 			return true;
 		}
 

@@ -870,6 +870,7 @@ namespace ZalraNix.Yahtzee
 				label2.Font = new Font("Comic Sans MS", 9F, System.Drawing.FontStyle.Regular );
 				label2.Bounds = new Rectangle( 0, 114, 94, 20 );
 
+				UpdateDieImages();
 				screenMode = Utility.ScreenMode.PORTRAIT;
 			} else if( ! Utility.GetIsPortraitMode() &&
 				screenMode != Utility.ScreenMode.LANDSCAPE ) {
@@ -946,6 +947,7 @@ namespace ZalraNix.Yahtzee
 				label14.Font = new Font("Tahoma", 9F, System.Drawing.FontStyle.Regular);
 				label14.Bounds = new Rectangle( 203, 136, 30, 20 );
 
+				UpdateDieImages();
 				screenMode = Utility.ScreenMode.LANDSCAPE;
 			}
 		}
@@ -1555,7 +1557,6 @@ namespace ZalraNix.Yahtzee
 				MessageBoxDefaultButton.Button1 ) == DialogResult.No ) {
 				return false;
 			}
-			Close();
 			return true;
 		}
 

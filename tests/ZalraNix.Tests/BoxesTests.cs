@@ -49,7 +49,11 @@ namespace ZalraNix.Tests
 				ArrayList lines = Field<ArrayList>(form, "lineList");
 				Box box = Field<Box[,]>(form, "boxList")[2, 2];
 
-				TapLine(form, (Line) lines[box.topLine]);		// player 1
+				// A tap by the top right corner, nearer the top line than the right one, draws the top line.
+				Line top = (Line) lines[box.topLine];
+				Call(form, "BoxesForm_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, top.endPt.X - 5, top.endPt.Y + 1, 0));		// player 1
+				Assert.True(top.visible);
+				Assert.False(((Line) lines[box.rightLine]).visible);
 				Assert.Equal("Player 2", Field<Label>(form, "turnLabel").Text);
 
 				// A tap on the line already drawn is no move: still player 2's turn.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 using ZalraNix.Yahtzee;
@@ -108,6 +109,12 @@ namespace ZalraNix.Tests
 				Roll(form);
 				Assert.Equal(held, DieValue(form, 0));
 				Assert.False(Field<Button>(form, "rollButton").Enabled);
+
+				// A turn of the screen lays the board out again and keeps the rolled faces.
+				SetField(form, "screenMode", Utility.ScreenMode.NOT_SET);
+				Call(form, "SetupBoardForScreenLayout");
+				Image face = Field<ImageList>(form, "dieImageList").Images[held + 1];
+				Assert.Equal(((Bitmap) face).GetPixel(16, 16), ((Bitmap) Field<PictureBox>(form, "die1").Image).GetPixel(16, 16));
 				Assert.Equal("Roll (3)", Field<Button>(form, "rollButton").Text);
 			}
 		}
