@@ -111,7 +111,9 @@ namespace ZalraNix
 
             // first, fill this control with the white color
             // that area gets excluded from the overall rectangle when drawing the vehicle
-            g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, this.Width, this.Height));
+            SolidBrush whiteBrush = new SolidBrush(Color.White);
+            g.FillRectangle(whiteBrush, new Rectangle(0, 0, this.Width, this.Height));
+            whiteBrush.Dispose();
 
             // Pixels matching keyColor are skipped when the bitmap is drawn, so the white
             // background shows through them.
@@ -125,9 +127,12 @@ namespace ZalraNix
             imgAttrib.SetColorKey(this.keyColor, this.keyColor);
             // vehicleImage must be assigned before the first paint, since its size is read here.
             g.DrawImage(vehicleImage, rectDest, 0, 0, vehicleImage.Width, vehicleImage.Height, GraphicsUnit.Pixel, imgAttrib);
+            imgAttrib.Dispose();
 
             // now fill the inner area of the car with it's color
-            g.FillRectangle(new SolidBrush(this.GetColorFromColorType(vehicleColor)), fillRect);
+            SolidBrush fillBrush = new SolidBrush(this.GetColorFromColorType(vehicleColor));
+            g.FillRectangle(fillBrush, fillRect);
+            fillBrush.Dispose();
 
         }           // OnPaint()
     }   // class VehicleControl

@@ -275,6 +275,7 @@ namespace ZalraNix.RushHour
 			foreach (Vehicle vehicle in this.currentGameVehicleList)
 			{
 				this.Controls.Remove(vehicle.vehicleControl);
+				vehicle.vehicleControl.Dispose();
 			}
 			// The puzzle is saved as the last one played before any piece is built, so a restart
 			// returns to it even if it is never finished.
@@ -1005,6 +1006,7 @@ namespace ZalraNix.RushHour
 				string msg = "Are you sure you want to lose your progress on the current puzzle?";
 				if (MessageBox.Show(msg, GAME_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No)
 				{
+					this.curSkillLevel = GetLevelFromLayout(currentLayout).skillLevel;
 					return;
 				}
 			}
@@ -1091,9 +1093,6 @@ namespace ZalraNix.RushHour
 			{
 				return false;
 			}
-			// Calling Close here fires Closing again, so the question is asked a second time. If
-			// the answer is then No, the close is cancelled.
-			this.Close();
 			return true;
 		}
 		private void RushHourForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
