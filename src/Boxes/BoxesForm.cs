@@ -101,24 +101,24 @@ namespace ZalraNix.Boxes
 				for (int col = 0; col < DIMENSIONS; ++col)
 				{
 					// Only the first column makes its own left edge; the other columns take it
-					// from their neighbour below.
+					// from their neighbour to the left.
 					if (col == 0)	// left line of the board
 					{
-						Line lin = null;
+						Line borderLine = null;
 						if (boxList[col,row].leftLine == -1)
 						{
-							lin = new Line();
-							boxList[col,row].leftLine = lineList.Add(lin);
+							borderLine = new Line();
+							boxList[col,row].leftLine = lineList.Add(borderLine);
 						} 
 						else
 						{
-							lin = (Line)lineList[ boxList[col,row].leftLine ];
+							borderLine = (Line)lineList[ boxList[col,row].leftLine ];
 						}
-						lin.startPt.X = startPt.X;
-						lin.startPt.Y = startPt.Y + (row * boxPixelSize);
+						borderLine.startPt.X = startPt.X;
+						borderLine.startPt.Y = startPt.Y + (row * boxPixelSize);
 						
-						lin.endPt.X = lin.startPt.X;
-						lin.endPt.Y = lin.startPt.Y + boxPixelSize;
+						borderLine.endPt.X = borderLine.startPt.X;
+						borderLine.endPt.Y = borderLine.startPt.Y + boxPixelSize;
 					}
 					else
 					{
@@ -129,21 +129,21 @@ namespace ZalraNix.Boxes
 
 					if (row == 0)		// top line of the board
 					{
-						Line lin = null;
+						Line borderLine = null;
 						if (boxList[col,row].topLine == -1)
 						{
-							lin = new Line();
-							boxList[col,row].topLine = lineList.Add(lin);
+							borderLine = new Line();
+							boxList[col,row].topLine = lineList.Add(borderLine);
 						} 
 						else
 						{
-							lin = (Line)lineList[ boxList[col,row].topLine ];
+							borderLine = (Line)lineList[ boxList[col,row].topLine ];
 						}
-						lin.startPt.X = startPt.X + (col * boxPixelSize);
-						lin.startPt.Y = startPt.Y;
+						borderLine.startPt.X = startPt.X + (col * boxPixelSize);
+						borderLine.startPt.Y = startPt.Y;
 						
-						lin.endPt.X = lin.startPt.X + boxPixelSize;
-						lin.endPt.Y = lin.startPt.Y;
+						borderLine.endPt.X = borderLine.startPt.X + boxPixelSize;
+						borderLine.endPt.Y = borderLine.startPt.Y;
 					}
 					else
 					{
@@ -405,12 +405,12 @@ namespace ZalraNix.Boxes
 
 			for (int i = 0; i < lineList.Count; ++i)
 			{
-				Line lin = (Line)lineList[i];
+				Line line = (Line)lineList[i];
 
-				if (lin.visible)
+				if (line.visible)
 				{
 					Pen p = null;
-					if (lin.lineOwner == Line.Owner.PLAYER_1)
+					if (line.lineOwner == Line.Owner.PLAYER_1)
 					{
 						p = pen_blue;
 					}
@@ -421,49 +421,49 @@ namespace ZalraNix.Boxes
 
 					// A vertical line has equal X at both ends. Each line is drawn three times,
 					// offset by one pixel, to make it three pixels thick.
-					if (lin.startPt.X == lin.endPt.X)
+					if (line.startPt.X == line.endPt.X)
 					{
-						e.Graphics.DrawLine(p, lin.startPt.X - 1, lin.startPt.Y, lin.endPt.X - 1, lin.endPt.Y);
-						e.Graphics.DrawLine(p, lin.startPt.X, lin.startPt.Y, lin.endPt.X, lin.endPt.Y);
-						e.Graphics.DrawLine(p, lin.startPt.X + 1, lin.startPt.Y, lin.endPt.X + 1, lin.endPt.Y);
+						e.Graphics.DrawLine(p, line.startPt.X - 1, line.startPt.Y, line.endPt.X - 1, line.endPt.Y);
+						e.Graphics.DrawLine(p, line.startPt.X, line.startPt.Y, line.endPt.X, line.endPt.Y);
+						e.Graphics.DrawLine(p, line.startPt.X + 1, line.startPt.Y, line.endPt.X + 1, line.endPt.Y);
 					}
 					else
 					{
-						e.Graphics.DrawLine(p, lin.startPt.X, lin.startPt.Y - 1, lin.endPt.X, lin.endPt.Y - 1);
-						e.Graphics.DrawLine(p, lin.startPt.X, lin.startPt.Y, lin.endPt.X, lin.endPt.Y);
-						e.Graphics.DrawLine(p, lin.startPt.X, lin.startPt.Y + 1, lin.endPt.X, lin.endPt.Y + 1);
+						e.Graphics.DrawLine(p, line.startPt.X, line.startPt.Y - 1, line.endPt.X, line.endPt.Y - 1);
+						e.Graphics.DrawLine(p, line.startPt.X, line.startPt.Y, line.endPt.X, line.endPt.Y);
+						e.Graphics.DrawLine(p, line.startPt.X, line.startPt.Y + 1, line.endPt.X, line.endPt.Y + 1);
 					}
 				}
 
 				// Only the start point of each line gets a dot here. The last line in the list is
 				// the bottom edge of the bottom-right box, and its end is the one corner that no
 				// line starts from.
-				e.Graphics.DrawEllipse(pen_black, new Rectangle(lin.startPt.X - 2, lin.startPt.Y - 2, 4, 4));
+				e.Graphics.DrawEllipse(pen_black, new Rectangle(line.startPt.X - 2, line.startPt.Y - 2, 4, 4));
 			}
 
 			// This assumes lineList is not empty, which holds once CreateLineList has run.
-			Line lastLin = (Line)lineList[lineList.Count - 1];
-			e.Graphics.DrawEllipse(pen_black, new Rectangle(lastLin.endPt.X - 2, lastLin.endPt.Y - 2, 4, 4));
+			Line lastLine = (Line)lineList[lineList.Count - 1];
+			e.Graphics.DrawEllipse(pen_black, new Rectangle(lastLine.endPt.X - 2, lastLine.endPt.Y - 2, 4, 4));
 
-			Font fo = new Font("Comic Sans MS", 14.25f, FontStyle.Bold);
-			Color obColor = Color.Black;
+			Font font = new Font("Comic Sans MS", 14.25f, FontStyle.Bold);
+			Color textColor = Color.Black;
 			foreach(Box box in boxList)
 			{
 				String s = String.Empty;
 				if (box.winnerID == (int)Line.Owner.PLAYER_1)
 				{
 					s = "1";
-					obColor = Color.Blue;
+					textColor = Color.Blue;
 				}
 				else if (box.winnerID == (int)Line.Owner.PLAYER_2)
 				{
 					s = "2";
-					obColor = Color.Red;
+					textColor = Color.Red;
 				}
 
 				if (s != String.Empty)
 				{
-					SizeF strSize = e.Graphics.MeasureString(s, fo);
+					SizeF strSize = e.Graphics.MeasureString(s, font);
 					// These offsets centre the digit inside the box. For example, with
 					// boxPixelSize 40 and a 12-pixel-wide string, dx = 20 - 6 = 14.
 					int dx = (boxPixelSize / 2) - ((int)strSize.Width / 2);
@@ -472,13 +472,13 @@ namespace ZalraNix.Boxes
 					Rectangle r = GetRectFromBox(box);
 					r.Location = new Point(r.Location.X + dx, r.Location.Y + dy);
 
-					Brush brush = new SolidBrush(obColor);
-					e.Graphics.DrawString(s, fo, brush, r);
+					Brush brush = new SolidBrush(textColor);
+					e.Graphics.DrawString(s, font, brush, r);
 					brush.Dispose();
 				}
 			}
 
-			fo.Dispose();
+			font.Dispose();
 			pen_black.Dispose();
 			pen_blue.Dispose();
 			pen_red.Dispose();
@@ -497,14 +497,14 @@ namespace ZalraNix.Boxes
 			int idxX = 0;
 			int idxY = 0;
 			LineClicked click = GetLineClicked(e.X, e.Y, out idxX, out idxY);
-			bool obOwn = false;
+			bool boxCompleted = false;
 
 			// For a vertical click, idxX names the box to the left of the line, and it is -1 on
 			// the left border. The line is reached through that box's right side, or through the
 			// next box's left side.
 			if (click == LineClicked.VERTICAL)
 			{
-				bool obChange = false;
+				bool lineDrawn = false;
 
 				// check right line on current box
 				if (idxX >= 0)
@@ -515,7 +515,7 @@ namespace ZalraNix.Boxes
 					{
 						if (!line.visible)
 						{
-							obChange = true;
+							lineDrawn = true;
 							line.visible = true;
 							line.lineOwner = (playerTurn == PlayerTurn.PLAYER1) ? Line.Owner.PLAYER_1 : Line.Owner.PLAYER_2;
 							Invalidate(new Rectangle(line.startPt.X - 1, line.startPt.Y - 1, 3, boxPixelSize));
@@ -523,7 +523,7 @@ namespace ZalraNix.Boxes
 							if (GetBoxIsComplete(box))
 							{
 								AwardBoxToPlayer(box, playerTurn);
-								obOwn = true;
+								boxCompleted = true;
 							}
 						}
 					}
@@ -539,13 +539,13 @@ namespace ZalraNix.Boxes
 						// If the first branch has already set the shared line visible, this branch
 						// still runs. That way the box on the other side is also checked for
 						// completion.
-						if (!obChange && line.visible)
+						if (!lineDrawn && line.visible)
 						{
 							// do nothing
 						}
 						else
 						{
-							obChange = true;
+							lineDrawn = true;
 							line.visible = true;
 							line.lineOwner = (playerTurn == PlayerTurn.PLAYER1) ? Line.Owner.PLAYER_1 : Line.Owner.PLAYER_2;
 							Invalidate(new Rectangle(line.startPt.X - 1, line.startPt.Y - 1, 3, boxPixelSize));
@@ -553,7 +553,7 @@ namespace ZalraNix.Boxes
 							if (GetBoxIsComplete(box))
 							{
 								AwardBoxToPlayer(box, playerTurn);
-								obOwn = true;
+								boxCompleted = true;
 							}
 						}
 					}
@@ -561,7 +561,7 @@ namespace ZalraNix.Boxes
 
 				// The turn passes only when a line was drawn and it closed no box, so a player who
 				// closes a box moves again.
-				if (obChange && !obOwn)
+				if (lineDrawn && !boxCompleted)
 				{
 					playerTurn = (playerTurn == PlayerTurn.PLAYER1) ? PlayerTurn.PLAYER2 : PlayerTurn.PLAYER1;
 					UpdateTurnText();
@@ -570,7 +570,7 @@ namespace ZalraNix.Boxes
 			}
 			else if (click == LineClicked.HORIZONTAL)
 			{
-				bool obChange = false;
+				bool lineDrawn = false;
 
 				// check bottom line on current box
 				if (idxY >= 0)
@@ -581,7 +581,7 @@ namespace ZalraNix.Boxes
 					{
 						if (!line.visible)
 						{
-							obChange = true;
+							lineDrawn = true;
 							line.visible = true;
 							line.lineOwner = (playerTurn == PlayerTurn.PLAYER1) ? Line.Owner.PLAYER_1 : Line.Owner.PLAYER_2;
 							Invalidate(new Rectangle(line.startPt.X - 1, line.startPt.Y - 1, boxPixelSize, 3));
@@ -589,7 +589,7 @@ namespace ZalraNix.Boxes
 							if (GetBoxIsComplete(box))
 							{
 								AwardBoxToPlayer(box, playerTurn);
-								obOwn = true;
+								boxCompleted = true;
 							}
 						}
 					}
@@ -602,13 +602,13 @@ namespace ZalraNix.Boxes
 					Line line = (Line)lineList[box.topLine];
 					if (line != null)
 					{
-						if (!obChange && line.visible)
+						if (!lineDrawn && line.visible)
 						{
 							// do nothing
 						}
 						else
 						{
-							obChange = true;
+							lineDrawn = true;
 							line.visible = true;
 							line.lineOwner = (playerTurn == PlayerTurn.PLAYER1) ? Line.Owner.PLAYER_1 : Line.Owner.PLAYER_2;
 							Invalidate(new Rectangle(line.startPt.X - 1, line.startPt.Y - 1, boxPixelSize, 3));
@@ -616,13 +616,13 @@ namespace ZalraNix.Boxes
 							if (GetBoxIsComplete(box))
 							{
 								AwardBoxToPlayer(box, playerTurn);
-								obOwn = true;
+								boxCompleted = true;
 							}
 						}
 					}
 				}
 
-				if (obChange && !obOwn)
+				if (lineDrawn && !boxCompleted)
 				{
 					playerTurn = (playerTurn == PlayerTurn.PLAYER1) ? PlayerTurn.PLAYER2 : PlayerTurn.PLAYER1;
 					UpdateTurnText();
@@ -676,13 +676,13 @@ namespace ZalraNix.Boxes
 				deltaY = boxPixelSize - modY;
 			}
 
-			bool obCheckVertical = false;
+			bool preferHorizontal = false;
 			if (modY < DELTA_VALUE || modY > boxPixelSize - DELTA_VALUE)
 			{
 				if (deltaY < deltaX)
 				{
 					// no horizontal line is selected
-					obCheckVertical = true;
+					preferHorizontal = true;
 				}
 				else 
 				{
@@ -693,14 +693,14 @@ namespace ZalraNix.Boxes
 						if (line != null && line.visible)
 						{
 							// vertical line is in the middle of a horizontal line
-							obCheckVertical = true;
+							preferHorizontal = true;
 						}
 					}
 				}
 			}
 
-			// A tap near either side of a cell is vertical unless obCheckVertical is set.
-			if (!obCheckVertical && (modX < DELTA_VALUE || modX > boxPixelSize - DELTA_VALUE))
+			// A tap near either side of a cell is vertical unless preferHorizontal is set.
+			if (!preferHorizontal && (modX < DELTA_VALUE || modX > boxPixelSize - DELTA_VALUE))
 			{
 				if (modX < DELTA_VALUE)
 				{
@@ -765,8 +765,8 @@ namespace ZalraNix.Boxes
 				return false;
 			}
 
-			Line lin = (Line)lineList[index];
-			return lin.visible;
+			Line line = (Line)lineList[index];
+			return line.visible;
 		}
 
 		private Rectangle GetRectFromBox(Box box)
