@@ -67,11 +67,11 @@ namespace ZalraNix.Boggle
 
 		private void InitTiles()
 		{
-			tileList = new Tile[4, 4];
+			tileList = new Tile[BOARD_DIMENSION, BOARD_DIMENSION];
 
-            for (int row = 0; row < 4; row++)
+            for (int row = 0; row < BOARD_DIMENSION; row++)
 			{
-                for (int col = 0; col < 4; col++)
+                for (int col = 0; col < BOARD_DIMENSION; col++)
 				{
                     // The array is indexed [column, row], and each tile keeps that grid position.
                     // Neighbour checks in MouseMove compare these positions, not pixel locations.
@@ -84,9 +84,9 @@ namespace ZalraNix.Boggle
 		{
 			int squareSize = tileSize + betweenTileSpace;
 
-            for (int row = 0; row < 4; row++)
+            for (int row = 0; row < BOARD_DIMENSION; row++)
 			{
-                for (int col = 0; col < 4; col++)
+                for (int col = 0; col < BOARD_DIMENSION; col++)
 				{
 					// Each cell takes one tile plus its gap. Example: with a 30 px tile and a 12
 					// px gap, column 2 starts at 2 + 2*42 = 86.
@@ -309,9 +309,9 @@ namespace ZalraNix.Boggle
 
 		private Tile GetTileFromMousePt( Point mousePt )
 		{
-            for (int row = 0; row < 4; row++)
+            for (int row = 0; row < BOARD_DIMENSION; row++)
 			{
-                for (int col = 0; col < 4; col++)
+                for (int col = 0; col < BOARD_DIMENSION; col++)
 				{
 					Tile curTile = tileList[col, row];
 					if( curTile.GetRect().Contains( mousePt.X, mousePt.Y ) )
@@ -368,9 +368,9 @@ namespace ZalraNix.Boggle
 			Font bigFont = new Font("Comic Sans MS", 18f, FontStyle.Bold);
 			Font smallFont = new Font("Comic Sans MS", 13f, FontStyle.Bold);
 
-            for (int row = 0; row < 4; row++)
+            for (int row = 0; row < BOARD_DIMENSION; row++)
 			{
-                for (int col = 0; col < 4; col++)
+                for (int col = 0; col < BOARD_DIMENSION; col++)
 				{
 					Tile curTile = tileList[col, row];
 					curTile.Draw( e.Graphics, bigFont, smallFont, pen, redBrush );
@@ -530,9 +530,9 @@ namespace ZalraNix.Boggle
 			Rectangle invalidateRect = Rectangle.Empty;
 			if( invalidateAllTiles )
 			{
-                for (int row = 0; row < 4; row++)
+                for (int row = 0; row < BOARD_DIMENSION; row++)
 				{
-                    for (int col = 0; col < 4; col++)
+                    for (int col = 0; col < BOARD_DIMENSION; col++)
 					{
 						Tile curTile = tileList[col, row];
 						// Rectangle.Empty cannot serve as a seed for Union because it would pull

@@ -35,8 +35,8 @@ namespace ZalraNix.Boggle
       SizeF textSize = graphics.MeasureString( letter, font );
 
       // Integer halving of tileSize: location.X 10 and tileSize 31 put the text's centre at x 25.
-      float textLocX = (float) ( location.X + tileSize / 2 ) - ( textSize.Width / 2.0F );
-      float textLocY = (float) ( location.Y + tileSize / 2 ) - ( textSize.Height / 2.0F );
+      float textLocX = ( location.X + tileSize / 2 ) - ( textSize.Width / 2.0F );
+      float textLocY = ( location.Y + tileSize / 2 ) - ( textSize.Height / 2.0F );
       graphics.DrawString( letter, font, brush, textLocX, textLocY );
     }
 

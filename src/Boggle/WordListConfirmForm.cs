@@ -30,7 +30,7 @@ namespace ZalraNix.Boggle
 
       for( int i = 0; i < wordList.Count; ++i )
       {
-        validWordListBox.Items.Add( (string) wordList[i] );
+        validWordListBox.Items.Add( wordList[i] );
       }
 
       if( validWordListBox.Items.Count > 0 )
