@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Threading;
 
 using System.Resources;
-using ZalraNix.ConnectFour;
 
 namespace ZalraNix.ConnectFour
 {
@@ -217,7 +216,7 @@ namespace ZalraNix.ConnectFour
             this.Controls.Add(this.clickHereLabel);
             this.Menu = this.mainMenu;
             this.Text = GAME_NAME;
-            this.Resize += new System.EventHandler(this.NewGameForm_Resize);
+            this.Resize += new System.EventHandler(this.ConnectFourForm_Resize);
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ConnectFourForm_MouseDown);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.ConnectFourForm_Closing);
             this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ConnectFourForm_MouseUp);
@@ -306,7 +305,7 @@ namespace ZalraNix.ConnectFour
             }
         }
 
-        private void NewGameForm_Resize(object sender, System.EventArgs e)
+        private void ConnectFourForm_Resize(object sender, System.EventArgs e)
         {
             SetupBoardForScreenLayout();
         }
@@ -353,29 +352,29 @@ namespace ZalraNix.ConnectFour
                 int left = start_X + j * checkerRectSize;
                 // Grid lines are 2 pixels wide, drawn at left and left - 1. The final pass adds
                 // the closing right edge one cell further.
-                e.Graphics.DrawLine(gridPen, left, start_Y, left, start_Y + 6 * checkerRectSize);
+                e.Graphics.DrawLine(gridPen, left, start_Y, left, start_Y + NUM_ROWS * checkerRectSize);
                 // have to draw the line to the left again to make it a darker gray
                 // as it's overlapping another grid segment
-                e.Graphics.DrawLine(gridPen, left - 1, start_Y, left - 1, start_Y + 6 * checkerRectSize);
+                e.Graphics.DrawLine(gridPen, left - 1, start_Y, left - 1, start_Y + NUM_ROWS * checkerRectSize);
                 // draw the final line to account for the grid
                 if ((j + 1) == NUM_COLUMNS)
                 {
-                    e.Graphics.DrawLine(gridPen, left + 1 * checkerRectSize, start_Y, left + 1 * checkerRectSize, start_Y + 6 * checkerRectSize);
-                    e.Graphics.DrawLine(gridPen, left - 1 + 1 * checkerRectSize, start_Y, left - 1 + 1 * checkerRectSize, start_Y + 6 * checkerRectSize);
+                    e.Graphics.DrawLine(gridPen, left + checkerRectSize, start_Y, left + checkerRectSize, start_Y + NUM_ROWS * checkerRectSize);
+                    e.Graphics.DrawLine(gridPen, left - 1 + checkerRectSize, start_Y, left - 1 + checkerRectSize, start_Y + NUM_ROWS * checkerRectSize);
                 }
             }
             for (int i = 0; i < NUM_ROWS; ++i)
             {
                 int top = start_Y + i * checkerRectSize;
-                e.Graphics.DrawLine(gridPen, start_X, top, start_X + 7 * checkerRectSize, top);
+                e.Graphics.DrawLine(gridPen, start_X, top, start_X + NUM_COLUMNS * checkerRectSize, top);
                 // have to draw the line to the top again to make it a darker gray
                 // as it's overlapping another grid segment
-                e.Graphics.DrawLine(gridPen, start_X, top - 1, start_X + 7 * checkerRectSize, top - 1);
+                e.Graphics.DrawLine(gridPen, start_X, top - 1, start_X + NUM_COLUMNS * checkerRectSize, top - 1);
                 // draw the final line to account for the grid
                 if ((i + 1) == NUM_ROWS)
                 {
-                    e.Graphics.DrawLine(gridPen, start_X, top + 1 * checkerRectSize, start_X + 7 * checkerRectSize, top + 1 * checkerRectSize);
-                    e.Graphics.DrawLine(gridPen, start_X, top - 1 + 1 * checkerRectSize, start_X + 7 * checkerRectSize, top - 1 + 1 * checkerRectSize);
+                    e.Graphics.DrawLine(gridPen, start_X, top + checkerRectSize, start_X + NUM_COLUMNS * checkerRectSize, top + checkerRectSize);
+                    e.Graphics.DrawLine(gridPen, start_X, top - 1 + checkerRectSize, start_X + NUM_COLUMNS * checkerRectSize, top - 1 + checkerRectSize);
                 }
             }
             if (activeDropZone != -1)
@@ -632,8 +631,8 @@ namespace ZalraNix.ConnectFour
                 checkPt.X += vector.X;
                 checkPt.Y += vector.Y;
                 // Stops at the 7 x 6 board edge rather than indexing outside columnList.
-                if (checkPt.X < 0 || checkPt.X >= 7 ||
-                    checkPt.Y < 0 || checkPt.Y >= 6)
+                if (checkPt.X < 0 || checkPt.X >= NUM_COLUMNS ||
+                    checkPt.Y < 0 || checkPt.Y >= NUM_ROWS)
                 {
                     break;
                 }
@@ -818,7 +817,7 @@ namespace ZalraNix.ConnectFour
                 int checkerRectSize = checkerSize + spaceBetweenLines;
                 // Offset by 1 pixel to sit inside the 2-pixel grid line. The height is 6 cells, so
                 // in portrait it is 31 * 6 = 186 and the bottom is at 41 + 186 = 227.
-                return new Rectangle(startX + 1, startY + 1, checkerRectSize, checkerRectSize * 6);
+                return new Rectangle(startX + 1, startY + 1, checkerRectSize, checkerRectSize * ConnectFourForm.NUM_ROWS);
             }
         }
 
