@@ -64,10 +64,10 @@ namespace ZalraNix.Freecell
                 // jack, queen and king. A value of 4 shows as "5".
                 switch(cardValue)
                 {
-                    case (int)0: text = "A"; break;
-                    case (int)10: text = "J"; break;
-                    case (int)11: text = "Q"; break;
-                    case (int)12: text = "K"; break;
+                    case 0: text = "A"; break;
+                    case 10: text = "J"; break;
+                    case 11: text = "Q"; break;
+                    case 12: text = "K"; break;
                     default: text = (cardValue + 1).ToString() ; break;
                 }
 

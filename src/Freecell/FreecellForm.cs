@@ -318,16 +318,13 @@ namespace ZalraNix.Freecell
 		/// </summary>
 		private int GetRandomCard(RandomValueGenerator rand, ref ulong usedCardList)
 		{
-			int randomValue = 0;
-			int initialRand;
 			ulong bitMask;
 
 			// get the initial random value, and get the bitmask associated with it
 			// we need to do it this way (as opposed to using the same random value
 			// as a card idx) in case all of the cards in the list are used, and we
 			// have to loop around the array to get unused cards.
-			initialRand = rand.Next() % NUM_CARDS;
-			int startRand = initialRand;
+			int startRand = rand.Next() % NUM_CARDS;
 			while (true)
 			{
 				// The cast to ulong matters: shifting an int by 32..51 would wrap the shift count
@@ -342,9 +339,8 @@ namespace ZalraNix.Freecell
 					startRand = 0;
 			}
 
-			randomValue = startRand;
 			usedCardList |= bitMask;
-			return randomValue;
+			return startRand;
 		}
 
 		/// <summary>
@@ -421,7 +417,7 @@ namespace ZalraNix.Freecell
 			if (Utility.GetIsPortraitMode() && screenMode != Utility.ScreenMode.PORTRAIT)
 			{
 				fullCardHeight = 34;
-				miniCardHeight = NUM_CARDS_PER_SUIT;
+				miniCardHeight = 13;
 				column_StartX = 3;
 				column_StartY = FREECELL_START_Y + fullCardHeight + 2;
 				if (textFont != null)
@@ -472,7 +468,7 @@ namespace ZalraNix.Freecell
 				// Home slots are laid out from the right edge leftward, so index 0 is the
 				// rightmost. In portrait rightSide = 3 + 208 + 21 = 232. Index 0 then sits at x
 				// 206, over column 7, and index 1 at 232 - 54 = 178.
-				int rightSide = column_StartX + (8 * CARD_WIDTH) + (HORIZ_DIST_BETWEEN_CARDS * 7);
+				int rightSide = column_StartX + (NUM_COLUMNS * CARD_WIDTH) + (HORIZ_DIST_BETWEEN_CARDS * 7);
 				return new Rectangle(rightSide - ((index+1) * CARD_WIDTH + (index * 2)), FREECELL_START_Y, CARD_WIDTH + 1, fullCardHeight+1);
 			}
 
@@ -784,11 +780,6 @@ namespace ZalraNix.Freecell
 			if (slot < 0 || slot > 3)
 				return;
 
-			if ((Card.CardSuit)reservedHomecellSuitList[slot] != Card.CardSuit.NONE)
-			{
-				// this is really bad
-				Card.CardSuit existingSuit =  (Card.CardSuit)reservedHomecellSuitList[slot];
-			}
 			reservedHomecellSuitList[slot] = desiredSuit;
 		}
 
@@ -1165,13 +1156,13 @@ namespace ZalraNix.Freecell
 				Card freeCard = (Card)freecellList[ndx];
 				if (!freeCard.IsEmpty)
 				{
-					int nextValue = GetNextValueForSuitInHomeList((Card.CardSuit)freeCard.Suit);
+					int nextValue = GetNextValueForSuitInHomeList(freeCard.Suit);
 
 					// see if the card value is the next one in the series
 					if ((freeCard.CardValue == nextValue) &&
 						(nextValue <= highestSharedValue))
 					{
-						int destIndex = GetHomeListIndexFromSuit((Card.CardSuit)freeCard.Suit, true);
+						int destIndex = GetHomeListIndexFromSuit(freeCard.Suit, true);
 						AddCardAnimation(ndx, CardLocation.FREE_LIST, destIndex, CardLocation.HOME_LIST);
 						recheckAutoMove = true;
 					}
@@ -1186,7 +1177,7 @@ namespace ZalraNix.Freecell
 				if (!cardColumn.IsEmpty)
 				{
 					Card card = cardColumn.GetCard(cardColumn.LastCard);
-					int nextValue = GetNextValueForSuitInHomeList((Card.CardSuit)card.Suit);
+					int nextValue = GetNextValueForSuitInHomeList(card.Suit);
 
 					// see if the card value is the next one in the series (and only
 					// autmatically move the card if it is not much
@@ -1194,7 +1185,7 @@ namespace ZalraNix.Freecell
 					if ((card.CardValue == nextValue) &&
 						(nextValue <= highestSharedValue))
 					{
-						int destIndex = GetHomeListIndexFromSuit((Card.CardSuit)card.Suit, true);
+						int destIndex = GetHomeListIndexFromSuit(card.Suit, true);
 						AddCardAnimation(ndx, CardLocation.CARD_LIST, destIndex, CardLocation.HOME_LIST);
 						recheckAutoMove = true;
 					}
@@ -1252,12 +1243,6 @@ namespace ZalraNix.Freecell
 					srcColumn = (CardColumn)cardColumnList[srcIndex];
 					destCard = GetCard(destIndex, destLocation);
 
-					if (destCard.Suit != Card.CardSuit.NONE)
-					{
-						Card.CardSuit srcSuit = srcColumn.GetCard(srcColumn.LastCard).Suit;
-						Card.CardSuit destSuit = destCard.Suit;
-					}
-					
 					// reserve the homecell slot if the string is empty
 					if (srcColumn.GetCard(srcColumn.LastCard).CardValue == 0)
 					{
@@ -1275,9 +1260,6 @@ namespace ZalraNix.Freecell
 				{
 					srcCard = GetCard(srcIndex, srcLocation);
 					destCard = GetCard(destIndex, destLocation);
-
-					Card.CardSuit srcSuit = srcCard.Suit;
-					Card.CardSuit destSuit = destCard.Suit;
 
 					// reserve the homecell slot if the string is empty
 					if (srcCard.CardValue == 0)
@@ -1334,7 +1316,7 @@ namespace ZalraNix.Freecell
 				}
 			}
 
-			// clear the selection of the src_stone if applicable
+			// clear the selection of the source card if applicable
 			if (selectionCleared)
 			{
 				ClearSourceSelection();
@@ -1417,7 +1399,6 @@ namespace ZalraNix.Freecell
 					// return false if any move in possible
 					for (int toColList = 0; toColList < NUM_COLUMNS; toColList++)
 					{
-						CardColumn toColumn = (CardColumn)cardColumnList[toColList];
 						if (GetMoveAllowed(ndx, CardLocation.FREE_LIST, toColList, CardLocation.CARD_LIST, out dummy))
 						{
 							return false;
@@ -1429,7 +1410,6 @@ namespace ZalraNix.Freecell
 			// check each card column last card for move allowed to home list
 			for (int fromCol = 0; fromCol < NUM_COLUMNS; fromCol++)
 			{
-				CardColumn fromColumn = (CardColumn)cardColumnList[fromCol];
 				int dummy;
 
 				for (int toHomeList = 0; toHomeList < NUM_HOMECELLS; toHomeList++)
@@ -1444,7 +1424,6 @@ namespace ZalraNix.Freecell
 			// check each card column last card for move allowed to card column
 			for (int fromCol = 0; fromCol < NUM_COLUMNS; fromCol++)
 			{
-				CardColumn fromColumn = (CardColumn)cardColumnList[fromCol];
 				int dummy;
 
 				for (int toCol = 0; toCol < NUM_COLUMNS; toCol++)
