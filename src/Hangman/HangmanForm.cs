@@ -97,7 +97,7 @@ namespace ZalraNix.Hangman
 			screenMode = Utility.ScreenMode.NOT_SET;
 
 			this.Activated += new EventHandler(HangmanForm_Activated);
-			this.Deactivate += new EventHandler(HangmanForm_Deactive);
+			this.Deactivate += new EventHandler(HangmanForm_Deactivate);
 
 			streaksHighScoreMgr = new StreaksHighScoreMgr(GAME_NAME);
 
@@ -105,7 +105,7 @@ namespace ZalraNix.Hangman
 			// wordLength read first, so it comes last.
 			SetupBoardForScreenLayout();
 			InitArrayData();
-			LoadImages();
+			LoadWordLists();
 
 			// Medium is the default when no length has been saved yet.
 			wordLength = (WordLength) Utility.ReadIntFromRegistry(KEYNAME, VALUENAME, (int)WordLength.MEDIUM);
@@ -145,10 +145,8 @@ namespace ZalraNix.Hangman
 			letterPlaceholders.Add(this.letter9);
 		}
 
-		private void LoadImages()
+		private void LoadWordLists()
 		{
-			Assembly assembly = Assembly.GetExecutingAssembly();
-
 			this.LoadWordList("ZalraNix.Hangman.ShortWords.txt", shortWordList);
 			this.LoadWordList("ZalraNix.Hangman.MediumWords.txt", mediumWordList);
 			this.LoadWordList("ZalraNix.Hangman.LongWords.txt", longWordList);
@@ -170,7 +168,7 @@ namespace ZalraNix.Hangman
 				// Only words of 2 to 8 characters are kept, so every kept word fits the nine
 				// letter labels. For example, "cat" is kept, while a 1-letter or a 9-letter line
 				// is dropped. Surrounding whitespace is trimmed before the length test.
-				if (word.Length > 1 && word.Length < 9)
+				if (word.Length > 1 && word.Length < MAX_LETTERS)
 				{
 					list.Add(word);
 				}
@@ -591,7 +589,7 @@ namespace ZalraNix.Hangman
 		{
 			if (gameOver == false)
 			{
-				string goodChars = String.Format("{0}", "abcdefghijklmnopqrstuvwxyz");
+				string goodChars = "abcdefghijklmnopqrstuvwxyz";
 				string keyStr = e.KeyChar.ToString();
 				
 				// The key is lowered before matching, so shifted keys count as the same letter.
@@ -781,7 +779,7 @@ namespace ZalraNix.Hangman
 			this.inputPanel.Enabled = true;
 		}
 
-		private void HangmanForm_Deactive(object sender, EventArgs e)
+		private void HangmanForm_Deactivate(object sender, EventArgs e)
 		{
 			this.inputPanel.Enabled = false;
 		}
