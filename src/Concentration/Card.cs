@@ -40,12 +40,10 @@ namespace ZalraNix.Concentration
                   }//end the card is face down
                   else
                   {
-                        //retrieve the actual image graphic to draw on the card
-                        ImageList imageList = list;
                         // The source rectangle uses the card size (40x38), which is larger than
                         // the 38x36 images in the list.
                         Rectangle deviceRect = new Rectangle(0, 0, cardSize.Width, cardSize.Height);
-                        graphics.DrawImage(imageList.Images[imageListIndex], imageRect, deviceRect, GraphicsUnit.Pixel);
+                        graphics.DrawImage(list.Images[imageListIndex], imageRect, deviceRect, GraphicsUnit.Pixel);
                   }//end the card is face up, so draw the image
 
                   graphics.DrawRectangle(pen, penRect);
