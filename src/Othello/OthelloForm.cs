@@ -412,9 +412,9 @@ namespace ZalraNix.Othello
             ImageAttributes attrib = new ImageAttributes();
             Color color = Color.FromArgb(255, 0, 255);
             attrib.SetColorKey(color, color);
-            for(int x = 0; x < 8; x++)
+            for(int x = 0; x < BOARD_DIMENSION; x++)
             {
-                for(int y = 0; y < 8; y++)
+                for(int y = 0; y < BOARD_DIMENSION; y++)
                 {
                     // You can only paint the squares place is occupied
                     if(!this.board[x, y].IsEmpty)
@@ -452,9 +452,8 @@ namespace ZalraNix.Othello
 
         private void OthelloForm_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // MouseButtons.None is zero, so this matches only while the left button is held.
-            if(e.Button == (MouseButtons .Left 
-                | MouseButtons .None))
+            // Only while the left button is held.
+            if(e.Button == MouseButtons.Left)
                 this.HandleMouseDownAndMove(new Point(e.X, e.Y), e.Button);
         }
 
@@ -633,15 +632,13 @@ namespace ZalraNix.Othello
         /// </summary>
         private bool GetPlayerHasPlaceToMove(bool player1)
         {
-            bool ok = false;
             Point arrayPos = Point.Empty;
-            for(int x = 0; x < 8; x++)
-                for(int y = 0; y < 8; y++)
+            for(int x = 0; x < BOARD_DIMENSION; x++)
+                for(int y = 0; y < BOARD_DIMENSION; y++)
                 {
                     arrayPos.X = x;
                     arrayPos.Y = y;
-                    ok = this.GetIsValidMove(player1, arrayPos);
-                    if(ok)
+                    if(this.GetIsValidMove(player1, arrayPos))
                         return true;
                 }
             return false;
