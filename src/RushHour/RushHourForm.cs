@@ -8,7 +8,6 @@ using System.Reflection;
 using System.IO;
 using System.Text;
 using Microsoft.WindowsCE.Forms;
-using ZalraNix;
 
 namespace ZalraNix.RushHour
 {
@@ -65,7 +64,7 @@ namespace ZalraNix.RushHour
 			levelNameList.Add("Expert");
 			levelNameList.Add("Grand Master");
 			LoadVehicleLayouts();
-			currentLayout = Utility.ReadIntFromRegistry("RushHour", "LastPuzzle", 0);
+			currentLayout = Utility.ReadIntFromRegistry(KEYNAME, VALUENAME, 0);
 			// Needs levelList, which LoadVehicleLayouts fills. The saved puzzle index must fall
 			// inside one of the loaded level ranges.
 			this.curSkillLevel = GetLevelFromLayout(currentLayout).skillLevel;
@@ -279,7 +278,7 @@ namespace ZalraNix.RushHour
 			}
 			// The puzzle is saved as the last one played before any piece is built, so a restart
 			// returns to it even if it is never finished.
-			Utility.WriteIntToRegistry("RushHour", "LastPuzzle", currentLayout);
+			Utility.WriteIntToRegistry(KEYNAME, VALUENAME, currentLayout);
 			this.movedACar = false;
 			this.gameOver = false;
 			this.winLabel.Visible = false;
@@ -287,10 +286,10 @@ namespace ZalraNix.RushHour
 			this.currentGameVehicleList.Clear();
 			this.grid.Reset();
 			UpdatePrevNextButtons();
-			LayoutInst Layout = (LayoutInst)(layoutList[currentLayout]);
-			for (int i = 0; i < Layout.vehicleList.Count; i++)
+			LayoutInst layout = (LayoutInst)(layoutList[currentLayout]);
+			for (int i = 0; i < layout.vehicleList.Count; i++)
 			{
-				VehicleInfo info = (VehicleInfo)(Layout.vehicleList[i]);
+				VehicleInfo info = (VehicleInfo)(layout.vehicleList[i]);
 				AddVehicle(info.type, info.vehicleColor, info.GetStart(), info.GetEnd(),info.escapeCar);
 			}
 			puzzleLabel.Text = string.Format("{0}", currentLayout + 1);
@@ -306,7 +305,7 @@ namespace ZalraNix.RushHour
 		}
 		private void ReadProgressData()
 		{
-			int oldPuzzleCount = Utility.ReadIntFromRegistry("RushHour", "PuzzleCount", 0);
+			int oldPuzzleCount = Utility.ReadIntFromRegistry(KEYNAME, PUZZLECOUNT, 0);
 			// Round up so a partial last group still gets a value: 100 puzzles need 100 / 31 = 3
 			// full values plus one for the remaining 7, giving 4.
 			int numValues = layoutList.Count / PROGRESSVALUE_SIZE;
@@ -322,7 +321,7 @@ namespace ZalraNix.RushHour
 				for (int i = 0; i < numValues; i++)
 				{
 					string valuename = string.Format("Progress{0}", i + 1);
-					this.completionList.Add(Utility.ReadUIntFromRegistry("RushHour",valuename,0));
+					this.completionList.Add(Utility.ReadUIntFromRegistry(KEYNAME,valuename,0));
 				}
 			}
 			else
@@ -335,7 +334,7 @@ namespace ZalraNix.RushHour
 			}
 			// The count is written after reading, so the next start compares against the layouts
 			// loaded now.
-			Utility.WriteIntToRegistry("RushHour","PuzzleCount",layoutList.Count);
+			Utility.WriteIntToRegistry(KEYNAME,PUZZLECOUNT,layoutList.Count);
 		}
 		private void WriteProgressData()
 		{
@@ -349,7 +348,7 @@ namespace ZalraNix.RushHour
 			for (int i = 0; i < numValues; i++)
 			{
 				string valuename = string.Format("Progress{0}", i + 1);
-				Utility.WriteUIntToRegistry("RushHour",valuename,Convert.ToUInt32(this.completionList[i]));
+				Utility.WriteUIntToRegistry(KEYNAME,valuename,Convert.ToUInt32(this.completionList[i]));
 			}
 		}
 		private bool GetWonLayout(int layout)
@@ -506,7 +505,7 @@ namespace ZalraNix.RushHour
 			Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
 			Stream fs = asm.GetManifestResourceStream(TEXTLAYOUT_FILE);
 			StreamReader reader = new StreamReader(fs);
-			LayoutInst Layout = new LayoutInst();
+			LayoutInst layout = new LayoutInst();
 			VehicleInfo vehicleInfo = new VehicleInfo();
 			string separators = " ,\t";
 			char[] delimiters = separators.ToCharArray();
@@ -541,9 +540,9 @@ namespace ZalraNix.RushHour
 					}
 					else if (line == "ENDLAYOUT")
 					{
-						this.layoutList.Add(Layout);
-						Layout = null;
-						Layout = new LayoutInst();
+						this.layoutList.Add(layout);
+						layout = null;
+						layout = new LayoutInst();
 					}
 					else if (line.StartsWith(";") == false) // comment line
 					{
@@ -599,7 +598,7 @@ namespace ZalraNix.RushHour
 							line = reader.ReadLine();
 							continue;
 						}
-						Layout.vehicleList.Add(vehicleInfo);
+						layout.vehicleList.Add(vehicleInfo);
 						vehicleInfo = null;
 						vehicleInfo = new VehicleInfo();
 					}
@@ -625,7 +624,6 @@ namespace ZalraNix.RushHour
 			}
 			catch
 			{
-				string msg = string.Format("Unable to convert string to integer: {0}", text);
 				return -1;
 			}
 	
@@ -758,8 +756,8 @@ namespace ZalraNix.RushHour
 				// A drag counts as a move when the pointer leaves the control's own edge or has
 				// travelled more than 35 pixels, the width of one cell. Each MouseMove shifts the
 				// vehicle by at most one cell.
-				bool dragLeft = (ptDrag.X < 0 || (dragStartPt.X > ptDrag.X) && (dragStartPt.X - ptDrag.X) > 35);
-				bool dragRight = (ptDrag.X > curVehicle.pixelWidth || (dragStartPt.X < ptDrag.X) && (ptDrag.X - dragStartPt.X) > 35);
+				bool dragLeft = (ptDrag.X < 0 || (dragStartPt.X > ptDrag.X) && (dragStartPt.X - ptDrag.X) > Constants.GRID_SIZE);
+				bool dragRight = (ptDrag.X > curVehicle.pixelWidth || (dragStartPt.X < ptDrag.X) && (ptDrag.X - dragStartPt.X) > Constants.GRID_SIZE);
 				// Column 0 is the left edge of the board. The check keeps the probe at startPt.X -
 				// 1 from leaving the 6 by 6 grid.
 				if (curVehicle.startPt.X > 0)
@@ -829,8 +827,8 @@ namespace ZalraNix.RushHour
 			}
 			else
 			{
-				bool dragUp = (ptDrag.Y < 0 || (dragStartPt.Y > ptDrag.Y) && (dragStartPt.Y - ptDrag.Y) > 35);
-				bool dragDown = (ptDrag.Y > curVehicle.pixelHeight || (ptDrag.Y > dragStartPt.Y) && (ptDrag.Y - dragStartPt.Y > 35));
+				bool dragUp = (ptDrag.Y < 0 || (dragStartPt.Y > ptDrag.Y) && (dragStartPt.Y - ptDrag.Y) > Constants.GRID_SIZE);
+				bool dragDown = (ptDrag.Y > curVehicle.pixelHeight || (ptDrag.Y > dragStartPt.Y) && (ptDrag.Y - dragStartPt.Y > Constants.GRID_SIZE));
 
 				if (curVehicle.startPt.Y > 0)
 				{
@@ -875,8 +873,8 @@ namespace ZalraNix.RushHour
 			Point pt = new Point();
 			// Each cell is 35 pixels, and the 1-pixel offset places the control inside the cell
 			// line: grid (2,3) with the box at (4,24) maps to (75,130).
-			pt.X = gridPoint.X * 35 + gridPictBox.Location.X + 1;
-			pt.Y = gridPoint.Y * 35 + gridPictBox.Location.Y + 1;
+			pt.X = gridPoint.X * Constants.GRID_SIZE + gridPictBox.Location.X + 1;
+			pt.Y = gridPoint.Y * Constants.GRID_SIZE + gridPictBox.Location.Y + 1;
 			return pt;
 		}
 		private Point GetGridPtFromScreenPt(Point screenPoint) 
@@ -884,8 +882,8 @@ namespace ZalraNix.RushHour
 			Point pt = new Point();
 			// Integer division happens before the 0.5 is added, so the result is the cell index
 			// plus 0.5, which Convert then rounds to even.
-			pt.X = Convert.ToInt32((screenPoint.X - gridPictBox.Location.X) / 35 + 0.5f);
-			pt.Y = Convert.ToInt32((screenPoint.Y - gridPictBox.Location.Y) / 35 + 0.5f);
+			pt.X = Convert.ToInt32((screenPoint.X - gridPictBox.Location.X) / Constants.GRID_SIZE + 0.5f);
+			pt.Y = Convert.ToInt32((screenPoint.Y - gridPictBox.Location.Y) / Constants.GRID_SIZE + 0.5f);
 			return pt;
 		}
 
@@ -1050,26 +1048,26 @@ namespace ZalraNix.RushHour
             System.IO.BinaryWriter writer = new System.IO.BinaryWriter(fileStream, System.Text.Encoding.Default);
 
             writer.Write(Convert.ToByte(this.layoutList.Count));
-            foreach (Level o in this.levelList)
+            foreach (Level level in this.levelList)
             {
-                writer.Write(Convert.ToByte(o.firstLayout));
-                writer.Write(Convert.ToByte(o.lastLayout));
-                writer.Write(Convert.ToByte((int)o.skillLevel));      
+                writer.Write(Convert.ToByte(level.firstLayout));
+                writer.Write(Convert.ToByte(level.lastLayout));
+                writer.Write(Convert.ToByte((int)level.skillLevel));      
             }
 
 
-            foreach (LayoutInst o in this.layoutList)
+            foreach (LayoutInst layout in this.layoutList)
             {
-                writer.Write(Convert.ToByte(o.vehicleList.Count));
-                foreach (VehicleInfo o0 in o.vehicleList)
+                writer.Write(Convert.ToByte(layout.vehicleList.Count));
+                foreach (VehicleInfo info in layout.vehicleList)
                 {
-                    writer.Write( (byte)o0.startX);
-                    writer.Write( (byte)o0.startY);
-                    writer.Write( (byte)o0.endX);
-                    writer.Write( (byte)o0.endY);
-                    writer.Write( (byte)(int)o0.vehicleColor);
-                    writer.Write( o0.type == Vehicle.Type.CAR );
-                    writer.Write( o0.escapeCar );
+                    writer.Write( (byte)info.startX);
+                    writer.Write( (byte)info.startY);
+                    writer.Write( (byte)info.endX);
+                    writer.Write( (byte)info.endY);
+                    writer.Write( (byte)info.vehicleColor);
+                    writer.Write( info.type == Vehicle.Type.CAR );
+                    writer.Write( info.escapeCar );
                 }
             }
             writer.Close();
