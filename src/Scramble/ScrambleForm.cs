@@ -133,22 +133,22 @@ namespace ZalraNix.Scramble
 
 			// Portraits
 			portraitBoardLayouts = new ArrayList(3);
-			fontSize = (float) 24;
+			fontSize = 24F;
 			// Tile size times dimension gives the board width, e.g. 3 x 78 = 234 pixels here and 5
 			// x 46 = 230 for the 5x5 board.
 			portraitBoardLayouts.Add(new BoardLayout(3, 4, 4, 78, fontSize, threeSizeItem));
-			fontSize = (float) 21.75;
+			fontSize = 21.75F;
 			portraitBoardLayouts.Add(new BoardLayout(4, 4, 4, 58, fontSize, fourSizeItem));
-			fontSize = (float) 17.75;
+			fontSize = 17.75F;
 			portraitBoardLayouts.Add(new BoardLayout(5, 4, 4, 46, fontSize, fiveSizeItem));
 
 			// Landscapes
 			landscapeBoardLayouts = new ArrayList(3);
-			fontSize = (float) 22.75;
+			fontSize = 22.75F;
 			landscapeBoardLayouts.Add(new BoardLayout(3, 5, 4, 58, fontSize, threeSizeItem));
-			fontSize = (float) 17.75;
+			fontSize = 17.75F;
 			landscapeBoardLayouts.Add(new BoardLayout(4, 5, 2, 45, fontSize, fourSizeItem));
-			fontSize = (float) 13.75;
+			fontSize = 13.75F;
 			landscapeBoardLayouts.Add(new BoardLayout(5, 5, 2, 36, fontSize, fiveSizeItem));
 		}
 
@@ -479,11 +479,11 @@ namespace ZalraNix.Scramble
 			if (menu == curLayout.LayoutMenuItem)
 				return;
 
-			int newDimension = GetLayoutFromMenuItem(menu);
+			int newLayoutIndex = GetLayoutFromMenuItem(menu);
 			// The stored value is the layout index, not the board dimension.
-			Utility.WriteIntToRegistry(KEYNAME, VALUE_NAME, newDimension);
+			Utility.WriteIntToRegistry(KEYNAME, VALUE_NAME, newLayoutIndex);
 			
-			SetupForCurrentLayout(newDimension);
+			SetupForCurrentLayout(newLayoutIndex);
 			BeginGame();
 		}
 
@@ -565,7 +565,7 @@ namespace ZalraNix.Scramble
 				}
 				else if (rowOffset == 0)
 				{
-					// Same row movingg
+					// Same row moving
 
 					int direction = 1;
 					if (coordinate.X < freeSpacePos.X)

@@ -75,8 +75,8 @@ namespace ZalraNix.Scramble
 				string valueStr = string.Format("{0}", (tileValue+1));
 				SizeF size = graphics.MeasureString(valueStr, font);
 				// Centres the text; tileSize/2 is integer division, e.g. 58/2 = 29.
-				float xPos = (float) (tilePos.X + (tileSize/2) - (size.Width/2));
-				float yPos = (float) (tilePos.Y + (tileSize/2) - (size.Height/2));
+				float xPos = tilePos.X + (tileSize/2) - (size.Width/2);
+				float yPos = tilePos.Y + (tileSize/2) - (size.Height/2);
 
 				graphics.DrawString(valueStr, font, brush, xPos, yPos);
 			}
