@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 #endif
 
-using ZalraNix;
-
 namespace ZalraNix.Simon
 {
 	/// <summary>
@@ -420,7 +418,7 @@ namespace ZalraNix.Simon
 			{
 				// See if mouse up occured inside any of the buttons.
 				Graphics graphics = this.CreateGraphics();
-				for (int i=0; i < 4; i++)
+				for (int i=0; i < NUM_BUTTONS; i++)
 				{
 					SimonButton button = (SimonButton) buttonList[i];
 					if (button.depressed)
@@ -472,7 +470,7 @@ namespace ZalraNix.Simon
 			// Check for button clicks while repeating the sequence (only process
 			// the buttons if the user is in an appropriate game state.
 			Graphics graphics = this.CreateGraphics();
-			for (int i=0; i < 4; i++)
+			for (int i=0; i < NUM_BUTTONS; i++)
 			{
 				SimonButton button = (SimonButton) buttonList[i];
 				bool contains = button.ButtonRect.Contains(mousePt.X, mousePt.Y);
@@ -487,7 +485,7 @@ namespace ZalraNix.Simon
 				{
 					// If the user clicks inside any of the buttons,
 					// depress and redraw it.
-					if (contains && ((int) mouseButton == (int) MouseButtons.Left))
+					if (contains && (mouseButton == MouseButtons.Left))
 					{
 						button.depressed = true;
 						button.Draw(graphics);
