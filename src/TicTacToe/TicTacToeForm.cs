@@ -86,14 +86,14 @@ namespace ZalraNix.TicTacToe
 
 		private void InitSquares()
 		{
-			System.Reflection.Assembly  _assembly = System.Reflection.Assembly.GetExecutingAssembly();
-            System.IO.Stream imageStream = _assembly.GetManifestResourceStream("ZalraNix.TicTacToe.XImage.bmp");
+			System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+            System.IO.Stream imageStream = assembly.GetManifestResourceStream("ZalraNix.TicTacToe.XImage.bmp");
 			image_X = new System.Drawing.Bitmap( imageStream );
 
-			imageStream = _assembly.GetManifestResourceStream("ZalraNix.TicTacToe.OImage.bmp");
+			imageStream = assembly.GetManifestResourceStream("ZalraNix.TicTacToe.OImage.bmp");
 			image_O = new System.Drawing.Bitmap( imageStream );
 
-			imageStream = _assembly.GetManifestResourceStream("ZalraNix.TicTacToe.EmptyBox.bmp");
+			imageStream = assembly.GetManifestResourceStream("ZalraNix.TicTacToe.EmptyBox.bmp");
 			image_Empty = new System.Drawing.Bitmap( imageStream );
 			
 			squareList = new Square[3,3];
@@ -137,7 +137,7 @@ namespace ZalraNix.TicTacToe
 			{
 				for ( int j=0; j<3; j++ )
 				{
-					squareList[i,j].PictBox.Image = (Image)image_Empty;
+					squareList[i,j].PictBox.Image = image_Empty;
 					squareList[i,j].State = Square.SquareState.Empty;
 				}
 			}
@@ -154,30 +154,30 @@ namespace ZalraNix.TicTacToe
 			switch (gameState)
 			{
 				case TicTacToeForm.GameState.INGAME_PLAYER1TURN:
-					msgText.Text = String.Format( "Player 1 is up" );
+					msgText.Text = "Player 1 is up";
 					playerInfoBox.Image = image_X;
 					break;
 
 				case TicTacToeForm.GameState.INGAME_PLAYER2TURN:
-					msgText.Text = String.Format( "Player 2 is up" );
+					msgText.Text = "Player 2 is up";
 					playerInfoBox.Image = image_O;
 					break;
 
 				case TicTacToeForm.GameState.GAMEOVER_PLAYER1WON:
 					ShowEndOfGameResult();
-					winText.Text = String.Format( "Player 1 wins!" );
+					winText.Text = "Player 1 wins!";
 					playerInfoBox.Image = image_X;
 					break;
 
 				case TicTacToeForm.GameState.GAMEOVER_PLAYER2WON:
 					ShowEndOfGameResult();
-					winText.Text = String.Format( "Player 2 wins!" );
+					winText.Text = "Player 2 wins!";
 					playerInfoBox.Image = image_O;
 					break;				
 				
 				case TicTacToeForm.GameState.GAMEOVER_TIE:
 					ShowEndOfGameResult();
-					winText.Text = String.Format( "Game is a tie" );
+					winText.Text = "Game is a tie";
 					break;
 				
 			}
@@ -490,7 +490,7 @@ namespace ZalraNix.TicTacToe
 			{
 				for ( int j=0; j<3; j++ )
 				{
-					if ( (Object)squareList[i,j].PictBox == (Object)box )
+					if ( squareList[i,j].PictBox == box )
 					{
 						return squareList[i,j];
 					}
@@ -617,7 +617,7 @@ namespace ZalraNix.TicTacToe
 			}
 			else if ( EvaluateTie() == true )
 			{
-				// maintain the correct playerToStartnextGame, flip it so
+				// maintain the correct playerToStartNextGame, flip it so
 				// players rotate starting
 				if ( gameState==TicTacToeForm.GameState.INGAME_PLAYER1TURN )
 					playerToStartNextGame = 0;
