@@ -1010,7 +1010,7 @@ namespace ZalraNix.Yahtzee
 				// DieValue runs from -1 (not yet rolled) to 5, so image index 0 is the blank die
 				// and 1..6 show the faces.
 				curr.dieImage.Image = 
-					(Image)dieImageList.Images[ curr.DieValue + 1 ];
+					dieImageList.Images[ curr.DieValue + 1 ];
 			}
 		}
 		private void UpdateRollButtonText() {
@@ -1364,8 +1364,7 @@ namespace ZalraNix.Yahtzee
 				case Score.ScoreType.SCORE_FULLHOUSE:
 					// Exact counts are needed here: three of one value plus exactly two of
 					// another. Five of a kind is also accepted as a full house below.
-					int index = GetXOfAKind( 3, true );
-					if(  index != -1 && GetXOfAKind( 2, true ) != -1 )
+					if( GetXOfAKind( 3, true ) != -1 && GetXOfAKind( 2, true ) != -1 )
 						retVal = 25;
 					if( retVal == 0 && GetXOfAKind( 5, true ) != -1 )
 						retVal = 25;
@@ -1503,7 +1502,7 @@ namespace ZalraNix.Yahtzee
 			}
 			
 			int running = 0;
-			for( int i = 0; i < 6; i++ ) {
+			for( int i = 0; i < MAX_DIEVALUE; i++ ) {
 				int bitpos = 1 << i;
 				if( ( bitpos & sum ) == bitpos ) {	// this number had a match
 					running++;
@@ -1514,7 +1513,7 @@ namespace ZalraNix.Yahtzee
 				} else {
 					running = 0;
 					// Stops scanning once too few positions remain for a run of num to start.
-					if( 6 - i + 1 < num ) // if there are enough bits left for
+					if( MAX_DIEVALUE - i + 1 < num ) // if there are enough bits left for
 						break;			// match, keep trying, otherwise give up
 				}
 			}
@@ -1621,8 +1620,7 @@ namespace ZalraNix.Yahtzee
 		}
 
 		private void menuItem1_Popup(object sender, System.EventArgs e) {
-			bool though = true;
-			undoItem.Enabled = undoEnabled == though;
+			undoItem.Enabled = undoEnabled;
 		}
 	}
 }
