@@ -25,9 +25,6 @@ namespace ZalraNix
 
 		const string NUM_PLAYER_GAME_SETTING = "NumPlayerSetting";
 		
-		/// <summary>
-		/// ShowHelp hardcodes the same file name; keep the two equal.
-		/// </summary>
 		public const string HELP_FILE = "ZalraNix.htm";
 
 		private System.Windows.Forms.MainMenu mainMenu;
@@ -303,10 +300,10 @@ namespace ZalraNix
 			// 1.75y above it. With a 268-high area and y = 20, yBottom = 218 and the list is 213
 			// high.
 			int y = onePlayer.Height;
-			int sizeForHighScores = (int) ((float)y * 1.5f);
+			int sizeForHighScores = (int) (y * 1.5f);
 			int yBottom = rect.Height - 20 - sizeForHighScores;
 
-			listView.Bounds = new Rectangle(0, 0, rect.Width - 1, rect.Height - 20 - (int) ((float)y * 1.75f));
+			listView.Bounds = new Rectangle(0, 0, rect.Width - 1, rect.Height - 20 - (int) (y * 1.75f));
 			onePlayer.Location = new Point(1, yBottom);
 			twoPlayer.Location = new Point(75, yBottom);
 			allGames.Location = new Point(153, yBottom);

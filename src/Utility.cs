@@ -208,7 +208,7 @@ namespace ZalraNix
 			ProcessInfo processInfo = new ProcessInfo();
 			byte[] pvoid = new byte[128];
 
-			string str = "ZalraNix.htm";
+			string str = MainForm.HELP_FILE;
 			// An empty anchor opens the page at the top. Any other string is added after '#'.
 			if (anchor != string.Empty)
 			{

@@ -229,7 +229,7 @@ namespace ZalraNix.MineSweeper
 			Brush mineBrush = new SolidBrush(Color.Black);
 			Brush flagBrush = new SolidBrush(Color.Red);
 			Brush textBrush = new SolidBrush(Color.Blue);
-			Font fo = new Font("Comic Sans MS", 9.75f, FontStyle.Bold);
+			Font font = new Font("Comic Sans MS", 9.75f, FontStyle.Bold);
 
 			for (int row = 0; row < DIMENSIONS; ++row)
 			{
@@ -259,8 +259,8 @@ namespace ZalraNix.MineSweeper
 							if (count > 0)
 							{
 								string s = count.ToString();
-								SizeF strSize = e.Graphics.MeasureString(s, fo);
-								e.Graphics.DrawString(s, fo, textBrush, r.X + (r.Width - strSize.Width) / 2, r.Y + (r.Height - strSize.Height) / 2);
+								SizeF strSize = e.Graphics.MeasureString(s, font);
+								e.Graphics.DrawString(s, font, textBrush, r.X + (r.Width - strSize.Width) / 2, r.Y + (r.Height - strSize.Height) / 2);
 							}
 						}
 					}
@@ -268,7 +268,7 @@ namespace ZalraNix.MineSweeper
 				}
 			}
 
-			fo.Dispose();
+			font.Dispose();
 			pen_black.Dispose();
 			coveredBrush.Dispose();
 			uncoveredBrush.Dispose();
